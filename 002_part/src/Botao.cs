@@ -74,6 +74,84 @@ public class Botao : MonoBehaviour {
     {
     }
 
+    void pause()
+    {
+        if (Mananger.paused) Interface.instance.hidePause();
+        else Interface.instance.showPause();
+    }
+
+    /// <summary>
+    /// Pays the current continue price from the saved coins and plays on. The run's coins were banked
+    /// at the game over, so they start again from 0.
+    /// </summary>
+    void BTNcontinue()
+    {
+        Interface i = Interface.instance;
+        Mananger.moedas -= i.continueValues[i.continueatual];
+        Mananger.saveCoins();
+        Mananger.Pontos = 0;
+        if (i.continueatual < i.continueValues.Length - 1) i.continueatual++;
+        i.hidegameOver();
+    }
+
+    void replay()
+    {
+        Application.LoadLevel(1);
+    }
+
+    /// <summary>
+    /// "goLoja" makes the menu open on the shop.
+    /// </summary>
+    void BTNLoja()
+    {
+        PlayerPrefs.SetInt("goLoja", 1);
+        Mananger.instance.Menu();
+    }
+
+    void home()
+    {
+        Mananger.instance.Menu();
+    }
+
+    void aba1()
+    {
+        confirmar("magnetic", 1000);
+    }
+
+    void aba2()
+    {
+        confirmar("dobro", 1000);
+    }
+
+    void BuySlot()
+    {
+        confirmar("slot", 1000 * (MainMenu.instance.slots - 1));
+    }
+
+    /// <summary>
+    /// A rider slot in use is freed; an empty one does nothing.
+    /// </summary>
+    void selectPlayer()
+    {
+        if (GetComponent<SpriteRenderer>().sprite.name == "boneco-em-uso")
+            MainMenu.instance.setSlot(gameObject, "boneco-em-uso");
+    }
+
+    /// <summary>
+    /// Opens the shop's confirmation box for item at preco, or the message when the coins fall short.
+    /// </summary>
+    void confirmar(string item, int preco)
+    {
+        if (preco > Mananger.moedas)
+        {
+            MainMenu.instance.boxMessageCreate("You don´t have enough coins.", 1);
+            return;
+        }
+        MainMenu.instance.payGadgets(item);
+        MainMenu.instance.boxMessageCreate("", 2);
+        MainMenu.instance.boxMENSAGEM.transform.FindChild("price").GetComponent<tk2dTextMesh>().text = "" + preco;
+    }
+
     /// <summary>
     /// Runs the action after tempo seconds. It is lost if this object is disabled or destroyed
     /// first.

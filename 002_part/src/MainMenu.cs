@@ -669,12 +669,13 @@ public class MainMenu : MonoBehaviour
     }
     void comprarGadgets()
     {
-        // Each upgrade raises the stored level by one when at least 1000 coins are held.
+        // Each upgrade costs 1000 coins and raises the stored level by one.
         // updateGadgets caps the UI at level 5.
         if (compraTipo == "magnetic")
         {
             if (Mananger.moedas >= 1000)
             {
+                Mananger.moedas = Mananger.moedas - 1000;
                 PlayerPrefs.SetInt("magnetic", PlayerPrefs.GetInt("magnetic") + 1);
             }
         }
@@ -682,9 +683,12 @@ public class MainMenu : MonoBehaviour
         {
             if (Mananger.moedas >= 1000)
             {
+                Mananger.moedas = Mananger.moedas - 1000;
                 PlayerPrefs.SetInt("dobro", PlayerPrefs.GetInt("dobro") + 1);
             }
         }
+        Mananger.saveCoins();
+        setMoedas();
         updateGadgets();
         // Reset so the next confirmation defaults to a character purchase.
         compraTipo = string.Empty;

@@ -296,7 +296,7 @@ public class Personagem : MonoBehaviour {
 				go.transform.parent = GameObject.Find("Player").transform;
 				go.transform.localPosition=Vector3.zero;
 				go.name = "imaPowerUP";
-				Mananger.instance.POWERUPATV=PowerUp.Ima;
+				Mananger.instance.POWERUPATV=PowerUp.Magneto;
 				Mananger.instance.boxpowerups.transform.FindChild("ima").GetComponent<SpriteRenderer>().sprite=EstEditor.getSprite("ima");
 			}			
 			Destroy(itens.gameObject);			

@@ -698,17 +698,3 @@ public class Ranking : MonoBehaviour
       
     }
 }
-
-/// <summary>
-/// One row of the score list.
-/// </summary>
-public class Rank{
-
-    public string name;
-    public int score;
-    public Sprite Image;
-    public string id;
-
-
-
-}

@@ -397,6 +397,9 @@ public class Save : MonoBehaviour {
         GameObject.Find("fases_text").GetComponent<UnityEngine.UI.Text>().text = fasenum + " de " + faseMax;
 
 
+        // The destroyed coins and barrels leave the lists, so Load places the level afresh.
+        Mananger.moedasObj.Clear();
+        Mananger.cannons.Clear();
         // Load runs 0.1 s later, after the Destroy calls above have taken effect.
         setTimeout(delegate ()
         {
