@@ -138,7 +138,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && t != typeof(Behaviour)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && t != typeof(Behaviour)) continue;
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(IDictionary).IsAssignableFrom(f.FieldType)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
@@ -280,8 +280,8 @@ namespace UnityEngine
 			frameCount++;
 			Time.Advance(1f / 60);
 			Input.Advance();
-			foreach (MonoBehaviour m in Running().Where(m => !m.started).ToList())
-				if (Runs(m) && !m.started) { m.started = true; Call(m, "Start", null); }
+			foreach (MonoBehaviour m in Running().Where(m => !m.startCalled).ToList())
+				if (Runs(m) && !m.startCalled) { m.startCalled = true; Call(m, "Start", null); }
 			fixedTime += Time.deltaTime;
 			while (fixedTime >= Time.fixedDeltaTime - 1e-6)
 			{
@@ -290,7 +290,7 @@ namespace UnityEngine
 				Physics();
 			}
 			MouseMessages();
-			foreach (MonoBehaviour m in Running().ToList()) if (Runs(m) && m.started) Call(m, "Update", null);
+			foreach (MonoBehaviour m in Running().ToList()) if (Runs(m) && m.startCalled) Call(m, "Update", null);
 			foreach (Coroutine c in coroutines.ToList())
 			{
 				if (c.owner.destroyed) c.done = true;

@@ -127,7 +127,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		[NonSerialized] internal bool awoken, started;
+		[NonSerialized] internal bool awoken, startCalled;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
