@@ -22,6 +22,7 @@ static class Play
 	public static void Menu(params object[] prefs)
 	{
 		Engine.Reset();
+		UnityEngine.Random.seed = 1;
 		PlayerPrefs.DeleteAll();
 		FB.Logout();
 		for (int i = 0; i < prefs.Length; i += 2)
@@ -66,8 +67,9 @@ static class Play
 
 	static bool Aimed()
 	{
-		if (!Personagem.inCannon || Mananger.Cannon + 1 >= Mananger.cannons.Count) return false;
-		Transform player = Find("Player").transform, next = Mananger.cannons[Mananger.Cannon + 1].transform.Find("suporte1/canon0");
+		Transform player = Find("Player").transform;
+		if (!Personagem.inCannon || player.parent == null || Mananger.Cannon + 1 >= Mananger.cannons.Count) return false;
+		Transform next = Mananger.cannons[Mananger.Cannon + 1].transform.Find("suporte1/canon0");
 		Barrel barrel = player.parent.GetComponent<Barrel>();
 		if (!barrel.connected || player.parent.GetComponent<iTween>()) return false;
 		Vector3 target = next.position + next.up * 62, p = player.position, v = player.up * 720;

@@ -633,10 +633,12 @@ public class MainMenu : MonoBehaviour
         boxMENSAGEM.SetActive(false);
     }
     /// <summary>
-    /// Confirm button of the message box. Dispatches on compraTipo, then always closes the box.
+    /// Confirm button of the message box. Closes the box, then dispatches on compraTipo, whose
+    /// purchase may open it again with a message.
     /// </summary>
     void comprar()
     {
+        boxMENSAGEM.SetActive(false);
         if (compraTipo == string.Empty)
         {
             comprarBoneco();
@@ -652,7 +654,6 @@ public class MainMenu : MonoBehaviour
 
 
 
-        boxMENSAGEM.SetActive(false);
     }
     void comprarSlots()
     {

@@ -52,9 +52,9 @@ public class Mananger : MonoBehaviour {
 
 	void Awake () {
 		instance = this;
-		// A button that loads a scene never gets its OnMouseExit, so mouseOver is cleared here; the
-		// last flight of a run leaves candown set, which would turn the next scene's rider.
-		paused = mouseOver = powerUP = Personagem.candown = false;
+		// A button that loads a scene never gets its OnMouseExit, so mouseOver is cleared here, and
+		// the rider's flags too: a run that ends with candown set would turn the next scene's rider.
+		paused = mouseOver = powerUP = Personagem.candown = Personagem.inCannon = Personagem.onfire = false;
 		Pontos = tokens = cannonAtu = Cannon = Combo = 0;
 		prevLoad = prevLoadMoedas = nextLoad = faseAdd = 0;
 		cannons = new List<GameObject>();

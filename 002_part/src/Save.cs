@@ -400,6 +400,7 @@ public class Save : MonoBehaviour {
         // The destroyed coins and barrels leave the lists, so Load places the level afresh.
         Mananger.moedasObj.Clear();
         Mananger.cannons.Clear();
+        Mananger.prevLoad = Mananger.prevLoadMoedas = 0;
         // Load runs 0.1 s later, after the Destroy calls above have taken effect.
         setTimeout(delegate ()
         {
