@@ -204,10 +204,12 @@ public class Mananger : MonoBehaviour {
 	void Update () {
 		if (feedback != null && Time.time > feedbackFim)
 			feedback.enabled = false;
-		if (!powerUP || paused)
+		if (!powerUP)
 			return;
-		// 5 s plus 1 s per level of the matching gadget bought in the shop.
-		powerUPvalue -= Time.deltaTime / (5 + PlayerPrefs.GetInt (POWERUPATV == PowerUp.Dobro ? "dobro" : "magnetic"));
+		// 5 s plus 1 s per level of the matching gadget bought in the shop; a death ends it even as
+		// the game over pauses.
+		if (!paused)
+			powerUPvalue -= Time.deltaTime / (5 + PlayerPrefs.GetInt (POWERUPATV == PowerUp.Dobro ? "dobro" : "magnetic"));
 		if (powerUPvalue > 0)
 			return;
 		powerUP = false;

@@ -52,6 +52,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			doomed.Clear();
 			nextLevel = null;
+			fixedTime = 0;
 			Input.nextPressed = Input.pressed = false;
 			Input.nextOver = null;
 			Exceptions.Clear();
