@@ -93,7 +93,6 @@ namespace UnityEngine
 				foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToList())
 					if (!m.awoken && !m.destroyed) { m.awoken = true; Call(m, "Awake", null); }
 		}
-		internal static void Activated(GameObject go) { Awake(go); }
 
 		// Instantiate: a copy with its children and components; references into its own tree point at the copy.
 		internal static Object Instantiate(Object original, Vector3 position)
@@ -207,18 +206,19 @@ namespace UnityEngine
 			if (m == null) return false;
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = null;
-			if (ps.Length == 1)
-			{
-				Type pt = ps[0].ParameterType;
-				if (value != null && !pt.IsInstanceOfType(value) && value is IConvertible) value = Convert.ChangeType(value, pt);
-				args = new[] { value ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null) };
-			}
 			try
 			{
+				if (ps.Length == 1)
+				{
+					Type pt = ps[0].ParameterType;
+					if (value != null && !pt.IsInstanceOfType(value) && value is IConvertible) value = Convert.ChangeType(value, pt);
+					args = new[] { value ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null) };
+				}
 				object r = m.Invoke(c, args);
 				if (r is IEnumerator) StartCoroutine(c, (IEnumerator)r);
 			}
 			catch (TargetInvocationException e) { LogException(e.InnerException); }
+			catch (Exception e) { LogException(e); }
 			return true;
 		}
 

@@ -55,7 +55,7 @@ namespace UnityEngine
 		{
 			bool was = activeInHierarchy;
 			active = value;
-			if (!was && activeInHierarchy) Engine.Activated(this);
+			if (!was && activeInHierarchy) Engine.Awake(this);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
