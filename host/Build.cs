@@ -60,6 +60,31 @@ namespace Host
 			return g;
 		}
 
+		// A tk2d camera; the main one is tagged so that Camera.main finds it.
+		public static GameObject TkCamera(string name, bool main, float x = 0, float y = 0)
+		{
+			GameObject g = Obj(name, null, x, y);
+			if (main) g.tag = "MainCamera";
+			g.AddComponent<Camera>();
+			g.AddComponent<tk2dCamera>();
+			return g;
+		}
+
+		// The rider: mass 10 and 100 times the engine's gravity, a 60x60 box, and its fire child, off.
+		public static Personagem Player(GameObject parent, float x, float y, string sprite = null)
+		{
+			GameObject player = Image("Player", parent, sprite, x, y);
+			player.tag = "Player";
+			Rigidbody2D body = player.AddComponent<Rigidbody2D>();
+			body.mass = 10;
+			body.gravityScale = 100;
+			player.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
+			Personagem p = player.AddComponent<Personagem>();
+			p.fogo = Obj("fogo", player);
+			p.fogo.SetActive(false);
+			return p;
+		}
+
 		public static T With<T>(this GameObject g) where T : Component { return g.AddComponent<T>(); }
 	}
 }

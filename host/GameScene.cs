@@ -12,10 +12,7 @@ namespace Host
 			Build.Obj("Interface").With<Interface>();
 			Build.Obj("Objetivos").With<Objetivos>();
 
-			GameObject cam = Build.Obj("tk2dCamera");
-			cam.tag = "MainCamera";
-			cam.With<Camera>();
-			cam.With<tk2dCamera>();
+			GameObject cam = Build.TkCamera("tk2dCamera", true);
 			cam.With<CameraFollow>();
 			Parallaxing p = cam.With<Parallaxing>();
 			float[,] planos = { { 2319, -149.81f, .3f }, { 2330, -283.9f, .13f }, { 1972, 77, .55f } };
@@ -33,9 +30,7 @@ namespace Host
 			p.backgrounds = tiles.SelectMany(t => t).ToArray();
 			Build.Obj("boxjogadorDist", cam, 430);
 
-			GameObject ui = Build.Obj("tk2dCamera0", null, 0, 5000);
-			ui.With<Camera>();
-			ui.With<tk2dCamera>();
+			GameObject ui = Build.TkCamera("tk2dCamera0", false, 0, 5000);
 			Build.Botao("pontosPosi", ui, -400, 280).With<tk2dTextMesh>().text = "0";
 			Build.Text("tirosdecanhao", ui, "0", 300, 280);
 			Build.Image("moedas", ui, "moedas", -450, 280);
@@ -68,15 +63,7 @@ namespace Host
 
 			Build.Obj("areaMorte", null, 0, -600);
 
-			GameObject player = Build.Image("Player", null, null, 0, 300);
-			player.tag = "Player";
-			Rigidbody2D body = player.With<Rigidbody2D>();
-			body.mass = 10;
-			body.gravityScale = 100;
-			player.With<BoxCollider2D>().size = new Vector2(60, 60);
-			GameObject fogo = Build.Obj("fogo", player);
-			fogo.SetActive(false);
-			player.With<Personagem>().fogo = fogo;
+			Build.Player(null, 0, 300);
 		}
 	}
 }

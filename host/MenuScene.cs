@@ -26,10 +26,7 @@ namespace Host
 			mm.With<MainMenu>();
 			rankingButton.GetComponent<tk2dButton>().targetObject = mm;
 
-			GameObject cam = Build.Obj("tk2dCamera", null, 280);
-			cam.tag = "MainCamera";
-			cam.With<Camera>();
-			cam.With<tk2dCamera>();
+			GameObject cam = Build.TkCamera("tk2dCamera", true, 280);
 			CameraFollow follow = cam.With<CameraFollow>();
 			follow.menu = true;
 			follow.cameraTarget = Build.Obj("CameraTarget");

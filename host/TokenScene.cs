@@ -11,15 +11,10 @@ namespace Host
 			Build.Obj("Objetivos").With<Objetivos>();
 			Build.Obj("Token").With<global::Token>();
 
-			GameObject cam = Build.Obj("tk2dCamera", null, 515.6f, 250);
-			cam.tag = "MainCamera";
-			cam.With<Camera>();
-			cam.With<tk2dCamera>();
+			GameObject cam = Build.TkCamera("tk2dCamera", true, 515.6f, 250);
 			// Only for CameraFollow.instance, which BarrelToken sets: following would take the camera off the target.
 			cam.With<CameraFollow>().enabled = false;
-			GameObject ui = Build.Obj("tk2dCamera0", null, -1336, -2000);
-			ui.With<Camera>();
-			ui.With<tk2dCamera>();
+			GameObject ui = Build.TkCamera("tk2dCamera0", false, -1336, -2000);
 			Build.Text("moedas", ui, "" + Mananger.moedas, -380, 270);
 			Build.Text("tokenNum", ui, "", 380, 270);
 			Build.Obj("casinhaprize", ui, 0, -209.8f);
@@ -42,18 +37,10 @@ namespace Host
 			trigger.isTrigger = true;
 			trigger.center = new Vector2(0, 62);
 			trigger.size = new Vector2(75, 124);
-			GameObject player = Build.Image("Player", barrel, "bonecos_0");
-			player.transform.localPosition = new Vector3(0, 50, 1);
-			player.tag = "Player";
-			Rigidbody2D body = player.With<Rigidbody2D>();
-			body.mass = 10;
-			body.gravityScale = 100;
-			body.isKinematic = true;
-			player.With<BoxCollider2D>().size = new Vector2(60, 60);
-			Personagem p = player.With<Personagem>();
+			Personagem p = Build.Player(barrel, 0, 50, "bonecos_0");
+			p.transform.localPosition = new Vector3(0, 50, 1);
+			p.rigidbody2D.isKinematic = true;
 			p.token = true;
-			p.fogo = Build.Obj("fogo", player);
-			p.fogo.SetActive(false);
 			// Turned last, so the Player keeps local angle 0 and leaves along the barrel.
 			barrel.transform.localEulerAngles = new Vector3(0, 0, -45);
 			((GameObject)Object.Instantiate(Resources.Load("Prefabs/moeda4"), new Vector3(803.2f, 45.55f, 0), Quaternion.identity)).name = "moeda4";
