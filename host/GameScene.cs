@@ -58,7 +58,7 @@ namespace Host
 				Build.Image(brilho, boxobj).GetComponent<SpriteRenderer>().enabled = false;
 			Build.Image("ima", Build.Obj("boxpowerups", ui, -400, 220));
 			Build.Image("boxfeedback", ui).GetComponent<SpriteRenderer>().enabled = false;
-			Build.Image("preto", ui).GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
+			Build.Image("preto", ui).With<fade>().GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
 			Build.Image("newrecord", ui, null, 0, 150).GetComponent<SpriteRenderer>().enabled = false;
 
 			Build.Obj("areaMorte", null, 0, -600);

@@ -76,7 +76,8 @@ namespace Host
 				case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Engine.Frame(); break;
 				case "send":
 					if (w.Length < 4) go.SendMessage(w[2]);
-					else go.SendMessage(w[2], int.TryParse(w[3], out int n) ? n : (object)w[3]);
+					else go.SendMessage(w[2], int.TryParse(w[3], out int n) ? n
+						: float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)w[3]);
 					break;
 				case "answer": DialogManager.Instance.Answer(w[1] == "yes"); break;
 				case "load": Application.LoadLevel(int.Parse(w[1])); Engine.Frame(); break;

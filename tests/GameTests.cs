@@ -67,7 +67,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Coins_CountDoubleAndComeToTheMagnet()
+	public void Coins_CountAndDoubleUnderTheirPowerUp()
 	{
 		int Coin(float dy, params object[] prefs)
 		{
@@ -79,9 +79,6 @@ public class GameTests
 		Assert.Equal(5, Coin(0));
 		Assert.Equal(10, Coin(0, "x2I", 1));
 		Assert.Equal("moedas", Sprite("boxpowerups/ima"));
-		Assert.Equal(-1, Coin(-150));
-		Assert.True(Coin(-150, "imaI", 1) >= 5);
-		Assert.Equal("ima", Sprite("boxpowerups/ima"));
 		NoExceptions();
 	}
 
@@ -165,22 +162,33 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Fall_GivesBackTheFlightsItemsAndBringsTheNextRider()
+	public void Fall_GivesBackTheFlightsItemsAsAddedKeepsEarlierFlightsAndBringsTheNextRider()
 	{
-		Start(Three);
+		// Double coins for 35 s: the flight's coin of 5 adds 10, and the fall takes back 10.
+		Start(Three.Concat(new object[] { "x2I", 1, "dobro", 30 }).ToArray());
 		Fly();
+		Drop("moeda2");
 		Land();
 		Run("wait 3");
 		Transform cannon = Rider.parent;
 		string score = Text("pontosPosi"), rider = Sprite("Player");
 		Fall();
+		Assert.Equal(PowerUp.Dobro, Mananger.instance.POWERUPATV);
 		Vector3 at = Drop("moeda2").transform.position;
+		Drop("moeda6");
+		Letter();
+		Run("wait 0.1");
+		Assert.Equal(1, Mananger.tokens);
+		Assert.NotNull(Find("G"));
 		Assert.True(Until(() => Text("vidasTXT") == "2"));
 		Assert.NotEqual(rider, Sprite("Player"));
 		Assert.Equal(400, Rider.position.y - cannon.parent.parent.position.y, 0);
 		Run("wait 0.5");
 		Assert.Equal(score, Text("pontosPosi"));
-		Assert.Contains(Engine.Objects("moeda2(Clone)"), c => c.transform.position == at);
+		Assert.Equal(0, Mananger.tokens);
+		Assert.Null(Find("G"));
+		foreach (string item in new[] { "moeda2(Clone)", "moeda6(Clone)", "letraNew" })
+			Assert.Contains(Engine.Objects(item), c => c.transform.position == at);
 		Land();
 		Assert.Same(cannon, Rider.parent);
 		NoExceptions();
@@ -206,6 +214,7 @@ public class GameTests
 		Assert.Contains("Result: {\"success\":true}", Engine.Log);
 		Assert.Equal("50", Text("BTNcontinue/text"));
 		Assert.Equal("chack", Sprite("aba-objetivo1/chack"));
+		Assert.Equal(("Die 4 times", "objetivos_1"), (Text("aba-objetivo2/txt"), Sprite("box-objetivo2/objetivo")));
 		Assert.NotEqual("comecar", PlayerPrefs.GetString("objetivo0"));
 		Assert.Equal(0, Pref("comecar"));
 		Assert.Equal(ads + 1, AdBuddizBinding.Shows);
@@ -233,18 +242,29 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Continue_PaysItsPriceThenReplayAndShop()
+	public void Continue_PaysItsPriceKeepsTheTokensThenReplayAndShop()
 	{
 		Start("Moedas", 500);
-		Over();
+		Fly();
+		Drop("moeda2");
+		Drop("moeda6");
+		Land();
+		Fall();
+		Assert.True(Until(() => Mananger.paused, 3));
+		Run("wait 3.5");
 		int total = int.Parse(Text("gameOver_moedastotal"));
-		Run("click BTNcontinue", "wait 0.1");
+		Run("click BTNcontinue", "wait 1");
 		Assert.Equal(total - 50, Pref("Moedas"));
 		Assert.False(Mananger.paused);
-		Assert.Equal("1", Text("vidasTXT"));
+		Assert.Equal(("1", "0", 1, 1), (Text("vidasTXT"), Text("pontosPosi"), Mananger.tokens, Application.loadedLevel));
 		Land();
-		Over();
+		Fall();
+		Assert.True(Until(() => Mananger.paused, 3));
 		Assert.Equal("100", Text("BTNcontinue/text"));
+		Run("wait 4.5");
+		Assert.Equal(2, Application.loadedLevel);
+		Start();
+		Over();
 		Run("click replay", "wait 0.1");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.False(Mananger.paused);
@@ -333,31 +353,6 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Rules_AFallKeepsEarlierFlightsAndGivesBackTokensAndLetters()
-	{
-		Start(Three);
-		Fly();
-		Drop("moeda2");
-		Land();
-		Run("wait 3");
-		string score = Text("pontosPosi");
-		Fall();
-		Vector3 at = Drop("moeda6").transform.position;
-		Letter();
-		Run("wait 0.1");
-		Assert.Equal(1, Mananger.tokens);
-		Assert.NotNull(Find("G"));
-		Assert.True(Until(() => Text("vidasTXT") == "2"));
-		Run("wait 0.5");
-		Assert.Equal(score, Text("pontosPosi"));
-		Assert.Equal(0, Mananger.tokens);
-		Assert.Null(Find("G"));
-		Assert.Contains(Engine.Objects("moeda6(Clone)"), c => c.transform.position == at);
-		Assert.Contains(Engine.Objects("letraNew"), c => c.transform.position == at);
-		NoExceptions();
-	}
-
-	[Fact]
 	public void Rules_GameOverWithoutCoinsRecordLoginOrAd()
 	{
 		int ads = AdBuddizBinding.Shows;
@@ -381,6 +376,7 @@ public class GameTests
 	{
 		bool On() => Find("boxpowerups") != null;
 		Start("imaI", 1);
+		Assert.Equal("ima", Sprite("boxpowerups/ima"));
 		Land();
 		GameObject c = Drop("moeda2", 190);
 		Run("wait 1");

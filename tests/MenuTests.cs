@@ -89,7 +89,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void BuyingACharacterWithAndWithoutEnoughCoins()
+	public void BuyingACharacterPutsItInASlot()
 	{
 		Shop("Moedas", 700);
 		Run("click casinha-boneco4/BT1");
@@ -97,11 +97,7 @@ public class MenuTests
 		Run("click BTN-OK");
 		Assert.False(Shows("boxMENSAGEM"));
 		Assert.Equal((200, "200", 1, "bonecos_1"), (Pref("Moedas"), Text("lojaMoedas"), Pref("bonecos_1"), Str("slotPlayerName2")));
-		Assert.Equal(("boneco-em-uso Rider 2", ""), (Slot(2), State(Find("casinha-boneco4"))));
-		Run("drag -400", "wait 0.5", "click casinha-boneco0/BT1");
-		Assert.Equal(("You don´t have enough coins.", Vector3.zero), (Box(), Find("BTN-OK").transform.localScale));
-		Run("click BTN-OK", "click BTN-X");
-		Assert.Equal((200, 0, false), (Pref("Moedas"), Pref("bonecos_2"), Shows("boxMENSAGEM")));
+		Assert.Equal(("boneco-em-uso Rider 2", "", "2/50"), (Slot(2), State(Find("casinha-boneco4")), Text("numeroPersonagens")));
 		NoExceptions();
 	}
 
@@ -213,12 +209,13 @@ public class MenuTests
 	public void ShortOfCoinsOrCancelledTakesNothing()
 	{
 		Shop("Moedas", 900);
-		foreach (string c in new[] { "BuySlot", "btn-gadgets1", "aba2", "BTN-OK", "BTN-X", "btn-riders1", "casinha-boneco4/BT1", "BTN-X" })
+		Run("drag -400", "wait 0.5");
+		foreach (string c in new[] { "casinha-boneco0/BT1", "BTN-OK", "BuySlot", "btn-gadgets1", "aba2", "BTN-OK", "BTN-X", "btn-riders1", "casinha-boneco4/BT1", "BTN-X" })
 		{
 			Run("click " + c);
-			if (c == "BuySlot" || c == "aba2") Assert.Equal(("You don´t have enough coins.", Vector3.zero), (Box(), Find("BTN-OK").transform.localScale));
+			if (c == "casinha-boneco0/BT1" || c == "BuySlot" || c == "aba2") Assert.Equal(("You don´t have enough coins.", Vector3.zero), (Box(), Find("BTN-OK").transform.localScale));
 		}
-		Assert.Equal((900, 2, 0, 0, false), (Pref("Moedas"), Pref("slotsQuant"), Pref("dobro"), Pref("bonecos_1"), Shows("boxMENSAGEM")));
+		Assert.Equal((900, 2, 0, 0, 0, false), (Pref("Moedas"), Pref("slotsQuant"), Pref("dobro"), Pref("bonecos_1"), Pref("bonecos_2"), Shows("boxMENSAGEM")));
 		NoExceptions();
 	}
 

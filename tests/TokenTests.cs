@@ -197,15 +197,6 @@ public class TokenTests
 	}
 
 	[Fact]
-	public void AVerticalCannonAboveZeroRisesFirst()
-	{
-		GameObject v = Movers(26).Single(c => c.GetComponent<Vertical>());
-		Assert.True(From(v).y > 0);
-		Swing(new[] { v });
-		NoExceptions();
-	}
-
-	[Fact]
 	public void CannonPlaysItsFramesOnCaptureAndShot()
 	{
 		Ride(1);

@@ -82,14 +82,17 @@ public class Botao : MonoBehaviour {
 
     /// <summary>
     /// Pays the current continue price from the saved coins and plays on. The run's coins were banked
-    /// at the game over, so they start again from 0.
+    /// at the game over, so they start again from 0; its tokens go back to the run, so check does not
+    /// leave for the token scene.
     /// </summary>
     void BTNcontinue()
     {
         Interface i = Interface.instance;
         Mananger.moedas -= i.continueValues[i.continueatual];
         Mananger.saveCoins();
-        Mananger.Pontos = 0;
+        Mananger.instance.addMoedas(-Mananger.Pontos);
+        Mananger.tokens = PlayerPrefs.GetInt("token");
+        PlayerPrefs.SetInt("token", 0);
         if (i.continueatual < i.continueValues.Length - 1) i.continueatual++;
         i.hidegameOver();
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Fills the pause screen's objective tabs, as Interface.check does at the game over.
+/// Fills the objective tabs of the pause screen and the game over; Interface.check then marks the completed ones.
 /// </summary>
 public class Game {
 

@@ -109,7 +109,7 @@ public class Interface : MonoBehaviour {
 		iTween.MoveTo(tirosdecanhao,iTween.Hash("x", tirosdecanhaoV.x,"time",0.5,"easetype",iTween.EaseType.easeInQuad, "islocal", true , "delay", 0.1));
 	}
 	public void showGameOver(){
-
+		Game.instance.getObjetivos ();
 
 
 		// This run's coins join the total before saving, so the last count-up animates the new

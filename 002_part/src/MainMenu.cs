@@ -761,8 +761,8 @@ public class MainMenu : MonoBehaviour
                     if (instance.slotObjs[i].GetComponent<SpriteRenderer>().sprite.name == "select-rider")
                     {
                         buyTempobj.transform.parent.gameObject.SendMessage("trocar", 3);
-                        instance.setSlot(instance.slotObjs[i], buyTemp);
                         PlayerPrefs.SetString("slotPlayerName" + i, buyTemp);
+                        instance.setSlot(instance.slotObjs[i], buyTemp);
                         return;
                     }
                 }
@@ -902,7 +902,8 @@ public class MainMenu : MonoBehaviour
 
     /// <summary>
     /// A tipo of "boneco-em-uso" empties an occupied slot and compacts the saved list. A tipo of
-    /// "select-rider" rebuilds. Any other tipo is a "bonecos_N" key shown in the slot.
+    /// "select-rider" rebuilds. Any other tipo is a "bonecos_N" key shown in the slot, whose saved name
+    /// the caller has set. The shop's rider count is refreshed then.
     /// </summary>
     public void setSlot(GameObject obj, string tipo)
     {
@@ -988,6 +989,7 @@ public class MainMenu : MonoBehaviour
         obj.GetComponent<SpriteRenderer>().sprite = EstEditor.getSprite(color);
         obj.transform.FindChild("txt").GetComponent<tk2dTextMesh>().text = nome;
         obj.transform.FindChild("price").GetComponent<tk2dTextMesh>().text = preco;
+        getPersonagens();
     }
     public bool verificarSlot(string name)
     {

@@ -255,6 +255,8 @@ public class Personagem : MonoBehaviour {
 				tempi.moedas=5;
 				tempi.tipo="moeda2";
 			}
+			// Recorded as moeda.addPontos adds it, doubled under Dobro, so a fall takes back as much.
+			if(Mananger.instance.POWERUPATV==PowerUp.Dobro)tempi.moedas*=2;
 			Sound.Play("pegando moeda_comprar");
 			// Reparenting to the game camera and then the UI camera, reusing the local position,
 			// keeps the coin at the same screen spot before it flies to the score.

@@ -75,9 +75,9 @@ public class select : MonoBehaviour
 				if (MainMenu.instance.slotObjs[k].GetComponent<SpriteRenderer>().sprite.name == "select-rider")
 				{
 					gameObject.transform.parent.gameObject.SendMessage("trocar", 3);
-					MainMenu.instance.setSlot(MainMenu.instance.slotObjs[k], sp);
-				
 					PlayerPrefs.SetString("slotPlayerName" +k, sp);
+				
+					MainMenu.instance.setSlot(MainMenu.instance.slotObjs[k], sp);
 					
 					Debug.Log ("selectSlot2");
 					break;
