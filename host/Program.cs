@@ -78,7 +78,10 @@ namespace Host
 					if (w.Length < 4) go.SendMessage(w[2]);
 					else go.SendMessage(w[2], int.TryParse(w[3], out int n) ? n : (object)w[3]);
 					break;
-				case "answer": DialogManager.Instance.Answer(w[1] == "yes"); break;
+				case "answer":
+					if (DialogManager.Instance.Question == null) Console.WriteLine("no dialog open");
+					else DialogManager.Instance.Answer(w[1] == "yes");
+					break;
 				case "load": Application.LoadLevel(int.Parse(w[1])); Engine.Frame(); break;
 				case "show": Console.WriteLine(go == null ? "no " + w[1] : Show(go)); break;
 				case "pref":

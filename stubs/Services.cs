@@ -74,6 +74,7 @@ public class DialogManager
 
 	public void ShowSelectDialog(string message, Action<bool> callback)
 	{
+		Debug.Log("Dialog: " + message + " (answer yes|no)");
 		Question = message;
 		this.callback = callback;
 	}
