@@ -1,4 +1,5 @@
-// Stand-in for the Soomla store plug-in: the coin packs with their market prices; no store is reached, so nothing is ever bought.
+// Stand-in for the Soomla store plug-in: the coin packs with their market prices; a purchase is recorded, printed and left
+// unpaid (no store is reached), so nothing is ever bought.
 using System.Collections.Generic;
 
 namespace Soomla.Store
@@ -39,6 +40,7 @@ namespace Soomla.Store
 		public static void BuyItem(string itemId)
 		{
 			Requests.Add(itemId);
+			UnityEngine.Debug.Log("Store: " + itemId + " asked for, left unpaid");
 		}
 	}
 }
