@@ -1,4 +1,6 @@
-// Stand-in for the services that are not rebuilt: Google Analytics, the interstitial ad, AdBuddiz, the native dialog and push registration. Each records what it is asked.
+// Stand-in for the services that are not rebuilt: Google Analytics and push registration, which record what they are asked,
+// the interstitial ad and AdBuddiz, ready once asked to load or cache one, each printing a line when shown, and the native
+// yes/no dialog, which prints its question and waits for the host's answer.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,9 +23,8 @@ public class GoogleAnalyticsV3 : MonoBehaviour
 
 public class InterstitialAd
 {
-	public static readonly List<string> Loads = new List<string>();
-	public static int Shows;
 	readonly string adUnitId;
+	bool loaded;
 
 	public InterstitialAd(string adUnitId)
 	{
@@ -32,37 +33,37 @@ public class InterstitialAd
 
 	public void LoadAd()
 	{
-		Loads.Add(adUnitId);
+		loaded = true;
 	}
 
 	public bool IsLoaded()
 	{
-		return false;
+		return loaded;
 	}
 
 	public void Show()
 	{
-		Shows++;
+		Debug.Log("Ad shown: interstitial " + adUnitId);
 	}
 }
 
 public static class AdBuddizBinding
 {
-	public static int Caches, Shows;
+	static bool cached;
 
 	public static bool IsReadyToShowAd()
 	{
-		return false;
+		return cached;
 	}
 
 	public static void CacheAds()
 	{
-		Caches++;
+		cached = true;
 	}
 
 	public static void ShowAd()
 	{
-		Shows++;
+		if (cached) Debug.Log("Ad shown: AdBuddiz");
 	}
 }
 

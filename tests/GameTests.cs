@@ -189,7 +189,6 @@ public class GameTests
 	[Fact]
 	public void GameOver_CountsSavesPostsRewardsAndShowsTheAd()
 	{
-		int ads = AdBuddizBinding.Shows;
 		Enter(new object[] { "Moedas", 100, "showAd", 1, "objetivo0", "comecar", "objetivo1", "morrer", "objetivo2", "canhao", "comecar", 4 }, "click Facebook_icon", "wait 1");
 		Fly();
 		Fly();
@@ -208,7 +207,7 @@ public class GameTests
 		Assert.Equal("chack", Sprite("aba-objetivo1/chack"));
 		Assert.NotEqual("comecar", PlayerPrefs.GetString("objetivo0"));
 		Assert.Equal(0, Pref("comecar"));
-		Assert.Equal(ads + 1, AdBuddizBinding.Shows);
+		Assert.Contains("Ad shown: interstitial ca-app-pub-0000000000000000/0000000000", Engine.Log);
 		Assert.Equal(0, Pref("showAd"));
 		NoExceptions();
 	}
@@ -360,7 +359,6 @@ public class GameTests
 	[Fact]
 	public void Rules_GameOverWithoutCoinsRecordLoginOrAd()
 	{
-		int ads = AdBuddizBinding.Shows;
 		Start("Score", 1);
 		Fly();
 		Land();
@@ -370,7 +368,7 @@ public class GameTests
 		Assert.Equal(0, Pref("newRecord"));
 		Assert.False(Shown("newrecord"));
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Result:"));
-		Assert.Equal(ads, AdBuddizBinding.Shows);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Ad shown"));
 		Assert.Equal(1, Pref("showAd"));
 		Assert.Equal(1, Application.loadedLevel);
 		NoExceptions();
