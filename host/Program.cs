@@ -60,7 +60,7 @@ namespace Host
 			{
 				case "wait": Frames(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
 				case "click":
-					if (go == null) { Console.WriteLine("no " + w[1]); break; }
+					if (!Engine.Clickable(go)) { Console.WriteLine("no " + w[1]); break; }
 					Press(middle, go);
 					Engine.Mouse(middle, false, null);
 					Engine.Frame();

@@ -311,12 +311,18 @@ namespace UnityEngine
 		static IEnumerable<MonoBehaviour> Running() { return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()); }
 		static bool Runs(MonoBehaviour m) { return !m.destroyed && m.enabled && m.gameObject.activeInHierarchy; }
 
+		// As in Unity, only an object active in the hierarchy, with an enabled collider (here not scaled to nothing), gets
+		// mouse messages.
+		public static bool Clickable(GameObject go)
+		{
+			return go != null && go.activeInHierarchy && go.GetComponents().Any(c => (c is BoxCollider || c is BoxCollider2D) && ((Behaviour)c).enabled)
+				&& go.transform.lossyScale.x != 0 && go.transform.lossyScale.y != 0;
+		}
+
 		static GameObject hover, pressed;
 		static void MouseMessages()
 		{
-			GameObject over = Input.nextOver;
-			if (over != null && (!over.GetComponents().Any(c => (c is BoxCollider || c is BoxCollider2D) && ((Behaviour)c).enabled)
-				|| over.transform.lossyScale.x == 0 || over.transform.lossyScale.y == 0)) over = null;
+			GameObject over = Clickable(Input.nextOver) ? Input.nextOver : null;
 			if (hover != over)
 			{
 				if (hover != null) Send(hover, "OnMouseExit", null, true);
