@@ -29,7 +29,6 @@ public static class FB
 	static readonly Dictionary<string, long> scores = Friends.ToDictionary(f => (string)f["id"], f => (long)f["score"]);
 	static int requests;
 
-	public static readonly List<(string link, string linkName, string linkCaption, string picture)> Feeds = new List<(string, string, string, string)>();
 	public static bool IsLoggedIn { get; private set; }
 	public static string UserId { get; private set; } = "";
 	public static string AppId { get { return (string)data["appId"]; } }
@@ -49,7 +48,7 @@ public static class FB
 		{
 			IsLoggedIn = true;
 			UserId = (string)Player["id"];
-			callback?.Invoke(new FBResult { Text = Json.Serialize(new Dictionary<string, object> { { "is_logged_in", true }, { "user_id", UserId } }) });
+			callback?.Invoke(new FBResult());
 		});
 	}
 
@@ -92,7 +91,7 @@ public static class FB
 			text = me;
 		}
 		else if (id != null && User(id) != null)
-			text = Data(new Dictionary<string, object> { { "url", Picture(id) }, { "is_silhouette", false } });
+			text = Data(new Dictionary<string, object> { { "url", Picture(id) } });
 		else if (path == "app/scores")
 			text = Data(scores.OrderByDescending(s => s.Value).Select(s => (object)new Dictionary<string, object>
 			{
@@ -104,7 +103,7 @@ public static class FB
 
 	static Dictionary<string, object> Profile(Dictionary<string, object> u)
 	{
-		return new Dictionary<string, object> { { "id", u["id"] }, { "first_name", u["first_name"] }, { "name", u["name"] } };
+		return new Dictionary<string, object> { { "id", u["id"] }, { "first_name", u["first_name"] } };
 	}
 
 	static Dictionary<string, object> Data(object d) { return new Dictionary<string, object> { { "data", d } }; }
@@ -120,7 +119,6 @@ public static class FB
 
 	public static void Feed(string link = "", string linkName = "", string linkCaption = "", string picture = "")
 	{
-		Feeds.Add((link, linkName, linkCaption, picture));
 	}
 }
 

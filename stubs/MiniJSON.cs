@@ -73,9 +73,7 @@ namespace MiniJSON
 					break;
 				case float f: w.WriteNumberValue(f); break;
 				case double f: w.WriteNumberValue(f); break;
-				case decimal m: w.WriteNumberValue(m); break;
-				case sbyte or byte or short or ushort or int or uint or long: w.WriteNumberValue(System.Convert.ToInt64(o)); break;
-				case ulong u: w.WriteNumberValue(u); break;
+				case int or long: w.WriteNumberValue(System.Convert.ToInt64(o)); break;
 				default: w.WriteStringValue(o.ToString()); break;
 			}
 		}

@@ -1,23 +1,17 @@
-// Stand-in for the services that are not rebuilt: Google Analytics and push registration, which record what they are asked,
-// the interstitial ad and AdBuddiz, ready once asked to load or cache one, each printing a line when shown, and the native
+// Stand-in for the services that are not rebuilt: Google Analytics and push registration, which do nothing, the
+// interstitial ad and AdBuddiz, ready once asked to load or cache one, each printing a line when shown, and the native
 // yes/no dialog, which prints its question and waits for the host's answer.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class GoogleAnalyticsV3 : MonoBehaviour
 {
-	public static readonly List<(string category, string action, string label, long value)> Events = new List<(string, string, string, long)>();
-	public static readonly List<string> Screens = new List<string>();
-
 	public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
 	{
-		Events.Add((eventCategory, eventAction, eventLabel, value));
 	}
 
 	public void LogScreen(string title)
 	{
-		Screens.Add(title);
 	}
 }
 
@@ -92,10 +86,8 @@ public class DialogManager
 public class ECPNManager
 {
 	public static readonly ECPNManager instance = new ECPNManager();
-	public static int Requests;
 
 	public void RequestDeviceToken()
 	{
-		Requests++;
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's built-in components and assets: 2D physics bodies and boxes, sprites, textures, text assets,
-// sound (no device: Play only records), particles, the camera, the immediate GUI (no renderer) and UI.Text.
+// sound (no device: Play does nothing), particles, the camera, the immediate GUI (no renderer) and UI.Text.
 using System.IO;
 using System.Linq;
 
@@ -66,8 +66,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public int plays;
-		public void Play() { plays++; }
+		public void Play() { }
 	}
 
 	public static class AudioListener

@@ -29,7 +29,7 @@ namespace UnityEngine
 		public static readonly List<string> OpenedURLs = new List<string>();
 		public static TextWriter Output = Console.Out;
 		public static string DataPath = ".", ResourcesFolder = "Resources";
-		public static string PrefsFolder { get { return PlayerPrefs.folder; } set { PlayerPrefs.Open(value); } }
+		public static string PrefsFolder { set { PlayerPrefs.Open(value); } }
 
 		public static void Scene(int index, string name, Action build) { scenes[index] = build; sceneNames[name] = index; }
 		internal static int SceneIndex(string name) { return sceneNames[name]; }
@@ -138,7 +138,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && t != typeof(Behaviour)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(engine || f.IsPublic) && t != typeof(Behaviour)) continue;
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(IDictionary).IsAssignableFrom(f.FieldType)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
@@ -242,11 +242,10 @@ namespace UnityEngine
 			if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
-		// Coroutines: null waits a frame, WaitForSeconds scaled time, a WWW until loaded, an IEnumerator runs nested.
+		// Coroutines: WaitForSeconds waits scaled time, anything else (null, a WWW, loaded at once) a frame.
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner };
-			c.stack.Push(routine);
+			Coroutine c = new Coroutine { owner = owner, routine = routine };
 			Step(c);
 			if (!c.done) coroutines.Add(c);
 			return c;
@@ -254,24 +253,12 @@ namespace UnityEngine
 
 		static void Step(Coroutine c)
 		{
-			while (true)
-			{
-				bool more;
-				try { more = c.stack.Peek().MoveNext(); }
-				catch (Exception e) { LogException(e); c.done = true; return; }
-				if (!more)
-				{
-					c.stack.Pop();
-					if (c.stack.Count == 0) { c.done = true; return; }
-					continue;
-				}
-				object y = c.stack.Peek().Current;
-				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
-				c.frame = frameCount + 1;
-				c.until = y is WaitForSeconds ? Time.now + ((WaitForSeconds)y).seconds - 1e-6 : 0;
-				c.inner = y as Coroutine;
-				return;
-			}
+			try { c.done = !c.routine.MoveNext(); }
+			catch (Exception e) { LogException(e); c.done = true; }
+			if (c.done) return;
+			WaitForSeconds w = c.routine.Current as WaitForSeconds;
+			c.frame = frameCount + 1;
+			c.until = w != null ? Time.now + w.seconds - 1e-6 : 0;
 		}
 
 		// One frame of 1/60 s: Start, FixedUpdate steps with physics and triggers, mouse messages, Update, coroutines,
@@ -295,7 +282,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToList())
 			{
 				if (c.owner.destroyed) c.done = true;
-				else if (frameCount >= c.frame && Time.now >= c.until && (c.inner == null || c.inner.done)) Step(c);
+				else if (frameCount >= c.frame && Time.now >= c.until) Step(c);
 			}
 			coroutines.RemoveAll(c => c.done);
 			foreach (KeyValuePair<Object, double> d in doomed.ToList())

@@ -24,8 +24,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Space, Escape, Return }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { A, D, M, R, S }
+	public enum TouchPhase { Began, Moved }
 
 	public struct Touch
 	{
@@ -140,15 +140,11 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		public readonly string url, error;
 		public readonly Texture2D texture;
 		public WWW(string url)
 		{
-			this.url = url;
 			if (url.StartsWith("file://") && System.IO.File.Exists(url.Substring(7))) texture = Texture2D.Read(url.Substring(7));
-			else error = "Could not resolve host (no network here): " + url;
 		}
-		public bool isDone { get { return true; } }
 	}
 
 	public class WaitForSeconds
@@ -156,8 +152,6 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	public class SerializeField : Attribute { }
 
 	public static class Debug
 	{
