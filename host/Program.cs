@@ -60,7 +60,7 @@ namespace Host
 			{
 				case "wait": Frames(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
 				case "click":
-					if (go == null) { Console.WriteLine("no " + w[1]); break; }
+					if (!Engine.Clickable(go)) { Console.WriteLine("no " + w[1]); break; }
 					Press(middle, go);
 					Engine.Mouse(middle, false, null);
 					Engine.Frame();
@@ -79,7 +79,10 @@ namespace Host
 					else go.SendMessage(w[2], int.TryParse(w[3], out int n) ? n
 						: float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)w[3]);
 					break;
-				case "answer": DialogManager.Instance.Answer(w[1] == "yes"); break;
+				case "answer":
+					if (DialogManager.Instance.Question == null) Console.WriteLine("no dialog open");
+					else DialogManager.Instance.Answer(w[1] == "yes");
+					break;
 				case "load": Application.LoadLevel(int.Parse(w[1])); Engine.Frame(); break;
 				case "show": Console.WriteLine(go == null ? "no " + w[1] : Show(go)); break;
 				case "pref":

@@ -1,29 +1,24 @@
-// Stand-in for the services that are not rebuilt: Google Analytics, the interstitial ad, AdBuddiz, the native dialog and push registration. Each records what it is asked.
+// Stand-in for the services that are not rebuilt: Google Analytics and push registration, which do nothing, the
+// interstitial ad and AdBuddiz, ready once asked to load or cache one, each printing a line when shown, and the native
+// yes/no dialog, which prints its question and waits for the host's answer.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class GoogleAnalyticsV3 : MonoBehaviour
 {
-	public static readonly List<(string category, string action, string label, long value)> Events = new List<(string, string, string, long)>();
-	public static readonly List<string> Screens = new List<string>();
-
 	public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
 	{
-		Events.Add((eventCategory, eventAction, eventLabel, value));
 	}
 
 	public void LogScreen(string title)
 	{
-		Screens.Add(title);
 	}
 }
 
 public class InterstitialAd
 {
-	public static readonly List<string> Loads = new List<string>();
-	public static int Shows;
 	readonly string adUnitId;
+	bool loaded;
 
 	public InterstitialAd(string adUnitId)
 	{
@@ -32,37 +27,37 @@ public class InterstitialAd
 
 	public void LoadAd()
 	{
-		Loads.Add(adUnitId);
+		loaded = true;
 	}
 
 	public bool IsLoaded()
 	{
-		return false;
+		return loaded;
 	}
 
 	public void Show()
 	{
-		Shows++;
+		Debug.Log("Ad shown: interstitial " + adUnitId);
 	}
 }
 
 public static class AdBuddizBinding
 {
-	public static int Caches, Shows;
+	static bool cached;
 
 	public static bool IsReadyToShowAd()
 	{
-		return false;
+		return cached;
 	}
 
 	public static void CacheAds()
 	{
-		Caches++;
+		cached = true;
 	}
 
 	public static void ShowAd()
 	{
-		Shows++;
+		if (cached) Debug.Log("Ad shown: AdBuddiz");
 	}
 }
 
@@ -74,6 +69,7 @@ public class DialogManager
 
 	public void ShowSelectDialog(string message, Action<bool> callback)
 	{
+		Debug.Log("Dialog: " + message + " (answer yes|no)");
 		Question = message;
 		this.callback = callback;
 	}
@@ -90,10 +86,8 @@ public class DialogManager
 public class ECPNManager
 {
 	public static readonly ECPNManager instance = new ECPNManager();
-	public static int Requests;
 
 	public void RequestDeviceToken()
 	{
-		Requests++;
 	}
 }
