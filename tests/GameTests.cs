@@ -69,15 +69,15 @@ public class GameTests
 	[Fact]
 	public void Coins_CountAndDoubleUnderTheirPowerUp()
 	{
-		int Coin(float dy, params object[] prefs)
+		int Coin(params object[] prefs)
 		{
 			Start(prefs);
 			Fly();
-			GameObject c = Drop("moeda2", dy);
+			GameObject c = Drop("moeda2");
 			return Until(() => c == null, 1) ? int.Parse(Text("pontosPosi")) : -1;
 		}
-		Assert.Equal(5, Coin(0));
-		Assert.Equal(10, Coin(0, "x2I", 1));
+		Assert.Equal(5, Coin());
+		Assert.Equal(10, Coin("x2I", 1));
 		Assert.Equal("moedas", Sprite("boxpowerups/ima"));
 		NoExceptions();
 	}
