@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Facebook;
 using UnityEngine;
 using Json = MiniJSON.Json;
@@ -65,7 +66,8 @@ public static class FB
 
 	static FBResult Answer(string query, HttpMethod method, Dictionary<string, string> formData)
 	{
-		string path = query.Split('?')[0].Trim('/');
+		// A versioned query ("/v2.2/me") asks the same path.
+		string path = Regex.Replace(query.Split('?')[0].Trim('/'), @"^v\d+\.\d+/", "");
 		string id = path.EndsWith("/picture") ? path.Substring(0, path.Length - "/picture".Length) : null;
 		if (id == "me") id = UserId;
 		object text = null;
@@ -82,7 +84,7 @@ public static class FB
 		else if (path == "me")
 		{
 			var me = Profile(Player);
-			me["friends"] = Data(Friends.Select(f =>
+			if (query.Contains("friends")) me["friends"] = Data(Friends.Select(f =>
 			{
 				var p = Profile(f);
 				p["picture"] = Data(new Dictionary<string, object> { { "url", Picture((string)f["id"]) } });

@@ -38,6 +38,9 @@ public class GameTests
 		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("coin"));
 		Land();
 		Assert.Equal("0", Text("tirosdecanhao"));
+		// A name saved in two slots goes with the rider drawn, and no other.
+		Start("slotsQuant", 3, "slotPlayerName2", "bonecos_5", "slotPlayerName3", "bonecos_5", "bonecos_5", 1);
+		Assert.Equal(Sprite("Player") == "bonecos_5" ? "2" : "3", Text("vidasTXT"));
 		NoExceptions();
 	}
 
@@ -299,14 +302,14 @@ public class GameTests
 	[Fact]
 	public void Objectives_ProgressUnlockDescribeAndStayAcrossRuns()
 	{
-		string Goals() { Run("click pause", "wait 0.1"); string t = Text("aba-objetivo1/txt") + "|" + Text("aba-objetivo2/txt"); Run("click pause"); return t; }
-		Start(Three.Concat(new object[] { "objetivo0", "morrer", "objetivo1", "comecar", "objetivo2", "canhao", "comecar", 3 }).ToArray());
+		string Goals() { Run("click pause", "wait 0.1"); string t = Text("aba-objetivo1/txt") + "|" + Text("aba-objetivo2/txt") + "|" + Text("aba-objetivo3/txt"); Run("click pause"); return t; }
+		Start(Three.Concat(new object[] { "objetivo0", "morrer", "objetivo1", "comecar", "objetivo2", "atravessar", "comecar", 3, "atravessar", 3 }).ToArray());
 		Land();
-		Assert.Equal("Die 5 times|Start 1 times", Goals());
+		Assert.Equal("Die 5 times|Start 1 times|jump trought 2 rings of fire", Goals());
 		Fall();
 		Until(() => Text("vidasTXT") == "2");
 		Land();
-		Assert.Equal("Die 4 times|Start 1 times", Goals());
+		Assert.Equal("Die 4 times|Start 1 times|jump trought 2 rings of fire", Goals());
 		Fall();
 		Land();
 		Over();
@@ -315,7 +318,7 @@ public class GameTests
 		Assert.Equal("objetivos_4", Sprite("boxobj/objetivo"));
 		Assert.True(Shown("boxobj/brilho1"));
 		Land();
-		Assert.Equal("Die 5 times|Start 0 times", Goals());
+		Assert.Equal("Die 5 times|Start 0 times|jump trought 2 rings of fire", Goals());
 		Assert.Equal("morrer", PlayerPrefs.GetString("objetivo0"));
 		NoExceptions();
 	}
@@ -402,6 +405,10 @@ public class GameTests
 		Assert.True(Shown("boxobj/brilho1"));
 		Assert.Equal("objetivos_3", Sprite("boxobj/objetivo"));
 		Assert.Equal(0, Pref("comecar"));
+		// With the saved data cleared, the goals are drawn afresh, and only the three shown count.
+		Menu();
+		Run("key R", "wait 0.1", "click loadGame", "wait 0.1");
+		Assert.Equal(Objetivos.instance.ativos.OrderBy(g => g), Objetivos.instance.badguys.Where(g => g.Value.ativo).Select(g => g.Key).OrderBy(g => g));
 		NoExceptions();
 	}
 }

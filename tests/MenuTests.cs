@@ -183,11 +183,18 @@ public class MenuTests
 		Menu("Score", 30, "Moedas", 10);
 		// Key S posts a score for the player, so the list holds the player whatever other tests posted.
 		Run("click Facebook_icon", "wait 0.5", "key S", "wait 0.5", "load 0");
-		Assert.True(Until(() => Find("aba-amigo4") != null, 3));
-		Assert.Equal(new[] { "BRUNO 42", "BRUNO 42", "ANA 30", "CARLA 27", "DIEGO 15" },
-			Enumerable.Range(0, 5).Select(i => Text("aba-amigo" + i + "/name") + " " + Text("aba-amigo" + i + "/position")));
+		// Eva's picture fails to load: her row keeps its place, blank.
+		Assert.True(Until(() => Find("aba-amigo5") != null, 3));
+		string[] rows = { "BRUNO 42", "BRUNO 42", "ANA 30", "CARLA 27", "DIEGO 15", " " };
+		Assert.Equal(rows, Enumerable.Range(0, 6).Select(i => Text("aba-amigo" + i + "/name") + " " + Text("aba-amigo" + i + "/position")));
 		Assert.Equal((200f, -76f), (Find("aba-amigo1").transform.localPosition.y, Find("aba-amigo4").transform.localPosition.y));
 		Assert.NotNull(Get<SpriteRenderer>("aba-amigo3/imageProfile").sprite);
+		// Signing in again reloads the scores with every picture cached.
+		Run("key A", "wait 0.5");
+		Assert.Equal("", Text("ProximoAmigoTxt"));
+		Assert.Equal(new[] { 42, 30, 27, 15 }, Ranking.instance.hightScorePo);
+		Assert.Null(Find("aba-amigo1", 1));
+		Assert.Equal(rows, Enumerable.Range(0, 6).Select(i => Text("aba-amigo" + i + "/name") + " " + Text("aba-amigo" + i + "/position")));
 		Assert.False(Shows("Facebook_icon"));
 		Run("click call-a-friend", "wait 0.5");
 		Assert.Equal((110, "210", 1, false), (Pref("Moedas"), Text("scoreMoedas"), Pref("convidouAmigos"), Shows("call-a-friend")));

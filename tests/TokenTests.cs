@@ -109,7 +109,7 @@ public class TokenTests
 		Assert.Equal("0", Text("tokenNum"));
 		Assert.Equal("134", Text("moedas"));
 		Assert.Equal(new[] { "ima2@-1376", "moedas1@-1296" }, Engine.Objects("prize(Clone)").Select(Icon));
-		Assert.Equal((2, 1, 134), (Pref("imaI"), Pref("x2I"), Pref("Moedas")));
+		Assert.Equal((2, 1, 134, 0), (Pref("imaI"), Pref("x2I"), Pref("Moedas"), Pref("token")));
 		Run("click home", "wait 0.2");
 		Assert.Equal(0, Application.loadedLevel);
 		Run("click loadGame", "wait 0.1");
@@ -160,7 +160,7 @@ public class TokenTests
 		Assert.Equal(Scene("coin"), Points(level["moedas"]));
 		Assert.Equal(Scene("barrel"), Points(level["barril"]));
 		Run("send Save AddFase", "wait 0.1");
-		Assert.Equal("0 de 1", Label());
+		Assert.Equal("1 de 1", Label());
 		Assert.Empty(Scene("coin").Concat(Scene("barrel")));
 		Run("send Save nextFase 0", "wait 0.2");
 		Assert.Equal("0 de 1", Label());
@@ -175,7 +175,7 @@ public class TokenTests
 		Run("load 3", "wait 0.1", "send Save nextFase 0", "wait 0.2");
 		Assert.Equal("0 de 0", Label());
 		Run("send Save AddFase", "send Save AddFase", "wait 0.1");
-		Assert.Equal("0 de 2", Label());
+		Assert.Equal("2 de 2", Label());
 		Dictionary<string, object> level = Salvar(2);
 		Assert.Empty((List<object>)level["moedas"]);
 		Assert.Empty((List<object>)level["barril"]);

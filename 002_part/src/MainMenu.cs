@@ -962,6 +962,9 @@ public class MainMenu : MonoBehaviour
             // re-added by createSlots.
             for (int a = 1; a < slots + 2; a++)
             {
+                // Renamed so that createSlots finds the template, not a clone that is destroyed
+                // at the end of the frame.
+                slotObjs[a].name = string.Empty;
                 Destroy(slotObjs[a]);
             }
             slotObjs = new List<GameObject>();
@@ -972,10 +975,12 @@ public class MainMenu : MonoBehaviour
         }
         else if (tipo == "select-rider")
         {
-            for (int a = 1; a < slots; a++)
+            for (int a = 1; a < slots + 2; a++)
             {
+                slotObjs[a].name = string.Empty;
                 Destroy(slotObjs[a]);
             }
+            slotObjs = new List<GameObject>();
             createSlots();
             return;
         }
@@ -1012,6 +1017,7 @@ public class MainMenu : MonoBehaviour
     {
         for (int a = 1; a < slots + 2; a++)
         {
+            slotObjs[a].name = string.Empty;
             Destroy(slotObjs[a]);
         }
         slotObjs = new List<GameObject>();

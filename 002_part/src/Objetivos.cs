@@ -168,14 +168,18 @@ public class Objetivos : MonoBehaviour
 				ativos[j] = objet[j];
 				badguys[objet[j]].ativo = true;
 				// This immediately replaces the just-picked goal in slot j with a random goal not
-				// already in any slot, resetting the saved progress of the one picked.
+				// already in any slot, resetting the saved progress of the one picked, which stays
+				// active only if another slot holds it.
 				setNewObjetivo(j);
+				badguys[objet[j]].ativo = ativos.Contains(objet[j]);
 			}
 			else
 			{
 				ativos[j] = PlayerPrefs.GetString ("objetivo" + j);
 				// A saved name missing from badguys throws KeyNotFoundException here.
 				badguys[ativos[j]].ativo = true;
+				// Saved goals resume from their stored running total.
+				if (badguys[ativos[j]].salvar) badguys[ativos[j]].atual = PlayerPrefs.GetInt(ativos[j]);
 			}
 		}	
 	}
@@ -229,11 +233,8 @@ public class Objetivos : MonoBehaviour
 			if (badguys[name].atual >= badguys[name].target)
 			{
 				
-				// Unlock also calls Animate and liberou, so completing here plays the popup twice.
-				Animate();
+				// Unlock shows the popup and its glow.
 				Unlock(name);
-
-				liberou();
 			}
 		}
 	}
@@ -250,11 +251,8 @@ public class Objetivos : MonoBehaviour
 
 		if (badguys[name].comparar) 
 		{
-			if (badguys[name].target == value) {
+			if (badguys[name].target == value && !badguys[name].unlocked) {
 				Unlock(name);
-				liberou ();	
-				
-				Animate();
 			}
 			
 			return;
@@ -283,9 +281,6 @@ public class Objetivos : MonoBehaviour
 			{
 				Debug.Log ("Desbloqueou : "+name);
 				Unlock(name);
-				liberou ();	
-				
-				Animate();
 			}
 		}
 	}

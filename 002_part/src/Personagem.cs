@@ -172,8 +172,8 @@ public class Personagem : MonoBehaviour {
 		if(Mananger.Personagens.Count>0)gameObject.GetComponentInChildren<SpriteRenderer>().sprite=EstEditor.getSprite(Mananger.Personagens[ranP]);			
 		// Removes the chosen entry and any duplicates of the same name from the roster.
 		for(int i=0;i<Mananger.Personagens.Count;i++){
-			if(Mananger.Personagens[i] == Mananger.Personagens[ranP]){
-				Mananger.Personagens.RemoveAt(i);
+			if(Mananger.Personagens[i] == selectedPlayer){
+				Mananger.Personagens.RemoveAt(i--);
 			}
 		}
 		// The count adds 1 for the character on screen; with 2 left in the roster it shows 3.
@@ -204,12 +204,12 @@ public class Personagem : MonoBehaviour {
 				
 			if (candown){
 				Vector2 I = new Vector2();
-        		I.x=transform.position.x+rigidbody2D.velocity.x;
-        		I.y=transform.position.y+rigidbody2D.velocity.y; 
+        		I.x=rigidbody2D.velocity.x;
+        		I.y=rigidbody2D.velocity.y; 
 				
 				float AngleRad = Mathf.Atan2(I.y, I.x);				
 				// Converte p/ degree
-				float AngleDeg = (15f*AngleRad) * 57.2957795f;				
+				float AngleDeg = AngleRad * 57.2957795f;				
 				// Altera o angulo do objeto
 				transform.eulerAngles = new Vector3(0.0f, 0.0f, AngleDeg-90);
 			}

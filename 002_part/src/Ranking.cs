@@ -146,7 +146,7 @@ public class Ranking : MonoBehaviour
         PlayerPrefs.SetString("fbName",GameStateManager.Username);
 
         // Reqest player info
-        FB.API("me", Facebook.HttpMethod.GET, APICallback);
+        FB.API(meQueryString, Facebook.HttpMethod.GET, APICallback);
         // Request player avatar
         LoadPictureAPI(Util.GetPictureURL("me", 128, 128, null), MyPictureCallback);
         QueryScores();
@@ -169,7 +169,7 @@ public class Ranking : MonoBehaviour
         {
             Util.LogError(result.Error);
             // Let's just try again
-            FB.API("me", Facebook.HttpMethod.GET, APICallback);
+            FB.API(meQueryString, Facebook.HttpMethod.GET, APICallback);
             return;
         }
 
@@ -213,6 +213,8 @@ public class Ranking : MonoBehaviour
         }
 
         scores = new List<object>();
+        // Avatars still awaited; getScore runs once each has answered, loaded or not.
+        int esperando = 0;
         List<object> rawScores = Util.DeserializeScores(result.Text);
         foreach (object score in rawScores)
         {
@@ -241,6 +243,7 @@ public class Ranking : MonoBehaviour
             // Avatars already cached are not requested again when the scores reload.
             if (!friendImages.ContainsKey(userId))
             {
+                esperando++;
                 // Request player avatar
                 LoadPictureAPI(Util.GetPictureURL(userId, 128, 128, null), pictureTexture =>
                                                                                {
@@ -248,15 +251,14 @@ public class Ranking : MonoBehaviour
                                                                                    {
 
                                                                                        friendImages.Add(userId, pictureTexture);
-                                                                                       // This callback runs after ScoresCallback has
-                                                                                       // returned, so scores is already complete and
-                                                                                       // sorted. Only pictures that loaded are added, and
-                                                                                       // getScore fires once their count equals the number
-                                                                                       // of score entries.
-                                                                                       if (friendImages.Count == scores.Count)
-                                                                                       {
-                                                                                            getScore();
-                                                                                       }
+                                                                                   }
+                                                                                   // This callback runs after ScoresCallback has
+                                                                                   // returned, so scores is already complete and
+                                                                                   // sorted. Only pictures that loaded are added, and
+                                                                                   // getScore fires once the last awaited one answers.
+                                                                                   if (--esperando == 0)
+                                                                                   {
+                                                                                        getScore();
                                                                                    }
 
                                                                                });
@@ -267,7 +269,11 @@ public class Ranking : MonoBehaviour
         Debug.Log(""+scores.Count);
         // The negated comparison sorts highest first, e.g. 50, 300, 120 becomes 300, 120, 50.
         scores.Sort((firstObj, secondObj) => -getScoreFromEntry(firstObj).CompareTo(getScoreFromEntry(secondObj)));
-      
+        // Every avatar was already cached, so no answer will run it.
+        if (esperando == 0 && scores.Count > 0)
+        {
+            getScore();
+        }
     }
 
     private void checkIfUserDataReady()
@@ -423,9 +429,13 @@ public class Ranking : MonoBehaviour
 
     void getScore(){
         int n = 0;
+        // A reload fills both from the new scores alone.
+        hightScorePo.Clear();
+        hightScorePosition.Clear();
         for (int i = 0; i < scores.Count;i++) {
             
-            if(Application.loadedLevel == 0)
+            // A reload refills the rows already made.
+            if(Application.loadedLevel == 0 && GameObject.Find("aba-amigo" + (i + 1)) == null)
             {
                 GameObject obj = Instantiate(perfil , Vector3.zero, Quaternion.identity) as GameObject;
                 obj.SetActive (true);
@@ -539,7 +549,7 @@ public class Ranking : MonoBehaviour
         }
         else
         {
-            GameStateManager.CelebFriend = UnityEngine.Random.Range(0, CelebTextures.Length-1);
+            GameStateManager.CelebFriend = UnityEngine.Random.Range(0, CelebTextures.Length);
             GameStateManager.FriendName = CelebNames[GameStateManager.CelebFriend];
         }
 

@@ -191,7 +191,7 @@ public class Save : MonoBehaviour {
 
             for (int i = 0; i < Mananger.cannons.Count; i++)
             {
-                if (Mananger.cannons[i].transform.position.x > bigX)
+                if (Mananger.cannons[i].transform.FindChild("suporte1").FindChild("canon0").GetComponent<Barrel>().lastPosition.x > bigX)
                     bigX = Mananger.cannons[i].transform.FindChild("suporte1").FindChild("canon0").GetComponent<Barrel>().lastPosition.x;
             }
 
@@ -355,11 +355,11 @@ public class Save : MonoBehaviour {
 
 
 
-        // faseMax is both the number of levels and the newest index. The label shows "0 de N".
+        // faseMax is both the number of levels and the newest index. The label shows "N de N".
         faseMax++;
         fasenum = faseMax;
         //muda o nome do UI da fase
-        GameObject.Find("fases_text").GetComponent<UnityEngine.UI.Text>().text = "0 de " + faseMax;
+        GameObject.Find("fases_text").GetComponent<UnityEngine.UI.Text>().text = fasenum + " de " + faseMax;
     }
 
     /// <summary>

@@ -28,8 +28,7 @@ public class Token : MonoBehaviour
 	{
 		instance = this;
 		tokens = PlayerPrefs.GetInt ("token");
-		// Resets "tokens", a different key from "token", which the count is read from.
-		PlayerPrefs.SetInt("tokens", 0);
+		PlayerPrefs.SetInt("token", 0);
 		BoxPremio = GameObject.Find ("BoxPremio");	
 		BoxHome = GameObject.Find ("BoxHome");
 		BoxHome.SetActive(false);
