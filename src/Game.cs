@@ -10,7 +10,7 @@ public class Game {
 	public void getObjetivos () {
 		for (int a = 0; a < 3; a++) {
 			GameObject.Find ("aba-objetivo" + (a + 1)).transform.FindChild ("txt").GetComponent<tk2dTextMesh> ().text = Objetivos.instance.getDescription (a);
-			GameObject.Find ("box-objetivo" + (a + 1)).transform.FindChild ("objetivo").GetComponent<SpriteRenderer> ().sprite = EstEditor.getSprite ("objetivos_" + Objetivos.instance.badguys [Objetivos.instance.ativos [a]].id);
+			GameObject.Find ("box-objetivo" + (a + 1)).transform.FindChild ("objetivo").GetComponent<SpriteRenderer> ().sprite = EstEditor.getSprite ("objetivos_" + Objetivos.instance.objetivos [Objetivos.instance.ativos [a]].id);
 		}
 	}
 }

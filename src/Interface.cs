@@ -66,7 +66,7 @@ public class Interface : MonoBehaviour {
 		for(int a = 0 ; a< 3 ; a++){
 			if(GameObject.Find ("aba-objetivo"+ (a+1)) != null){
 				// This assumes ativos holds at least three entries.
-				GameObject.Find ("aba-objetivo"+ (a+1)).transform.FindChild ("txt2").GetComponent<tk2dTextMesh> ().text = "+"+Objetivos.instance.badguys [Objetivos.instance.ativos [a]].premio;
+				GameObject.Find ("aba-objetivo"+ (a+1)).transform.FindChild ("txt2").GetComponent<tk2dTextMesh> ().text = "+"+Objetivos.instance.objetivos [Objetivos.instance.ativos [a]].premio;
 			}
 		}
 	}
@@ -191,15 +191,15 @@ public class Interface : MonoBehaviour {
 		yield return new WaitForSeconds (3);
 		StartCoroutine (loadAD ());
 		for (int a = 0; a < 3; a++) {
-			Debug.Log ("Ubloced : "+Objetivos.instance.ativos[a]+"   "+Objetivos.instance.badguys [Objetivos.instance.ativos [a]].unlocked);
-			if(Objetivos.instance.badguys [Objetivos.instance.ativos [a]].unlocked){
+			Debug.Log ("Ubloced : "+Objetivos.instance.ativos[a]+"   "+Objetivos.instance.objetivos [Objetivos.instance.ativos [a]].unlocked);
+			if(Objetivos.instance.objetivos [Objetivos.instance.ativos [a]].unlocked){
 				GameObject.Find ("aba-objetivo"+ (a+1)).transform.FindChild ("txt").GetComponent<tk2dTextMesh> ().text = Objetivos.instance.getDescription(a);
 				GameObject.Find ("aba-objetivo"+ (a+1)).transform.FindChild ("chack").GetComponent<SpriteRenderer> ().sprite =  EstEditor.getSprite ("chack");
-				GameObject.Find ("aba-objetivo"+ (a+1)).transform.FindChild ("txt2").GetComponent<tk2dTextMesh> ().text = "+"+Objetivos.instance.badguys [Objetivos.instance.ativos [a]].premio;
-				GameObject.Find ("box-objetivo"+ (a+1)).transform.FindChild ("objetivo").GetComponent<SpriteRenderer> ().sprite = EstEditor.getSprite ("objetivos_" + Objetivos.instance.badguys [Objetivos.instance.ativos [a]].id);
+				GameObject.Find ("aba-objetivo"+ (a+1)).transform.FindChild ("txt2").GetComponent<tk2dTextMesh> ().text = "+"+Objetivos.instance.objetivos [Objetivos.instance.ativos [a]].premio;
+				GameObject.Find ("box-objetivo"+ (a+1)).transform.FindChild ("objetivo").GetComponent<SpriteRenderer> ().sprite = EstEditor.getSprite ("objetivos_" + Objetivos.instance.objetivos [Objetivos.instance.ativos [a]].id);
 				// Each completed objective adds its premio to the total, restarts the total
 				// count-up from 0 and saves at once.
-				Mananger.moedas += Objetivos.instance.badguys [Objetivos.instance.ativos [a]].premio;
+				Mananger.moedas += Objetivos.instance.objetivos [Objetivos.instance.ativos [a]].premio;
 				iTween.ValueTo(gameObject,iTween.Hash("from", 0,"to", Mananger.moedas,"time",0.5, "delay", 0.1,"onupdate", "setgameOver3" ));
 				Mananger.Save ();
 				// This replaces slot a, so it must come after premio and id have been read above.

@@ -287,9 +287,9 @@ public class MainMenu : MonoBehaviour
 
 
         //objetivos
-        GameObject.Find("box-objetivo1").transform.FindChild("objetivo").GetComponent<SpriteRenderer>().sprite = EstEditor.getSprite("objetivos_" + Objetivos.instance.badguys[Objetivos.instance.ativos[0]].id);
-        GameObject.Find("box-objetivo2").transform.FindChild("objetivo").GetComponent<SpriteRenderer>().sprite = EstEditor.getSprite("objetivos_" + Objetivos.instance.badguys[Objetivos.instance.ativos[1]].id);
-        GameObject.Find("box-objetivo3").transform.FindChild("objetivo").GetComponent<SpriteRenderer>().sprite = EstEditor.getSprite("objetivos_" + Objetivos.instance.badguys[Objetivos.instance.ativos[2]].id);
+        GameObject.Find("box-objetivo1").transform.FindChild("objetivo").GetComponent<SpriteRenderer>().sprite = EstEditor.getSprite("objetivos_" + Objetivos.instance.objetivos[Objetivos.instance.ativos[0]].id);
+        GameObject.Find("box-objetivo2").transform.FindChild("objetivo").GetComponent<SpriteRenderer>().sprite = EstEditor.getSprite("objetivos_" + Objetivos.instance.objetivos[Objetivos.instance.ativos[1]].id);
+        GameObject.Find("box-objetivo3").transform.FindChild("objetivo").GetComponent<SpriteRenderer>().sprite = EstEditor.getSprite("objetivos_" + Objetivos.instance.objetivos[Objetivos.instance.ativos[2]].id);
 
 
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// One goal's definition and runtime state; only atual changes during play, the rest is set once in
 /// Awake.
 /// </summary>
-public class objtv
+public class Objetivo
 {
 	public int id;
 	public string descricao = "";
@@ -31,7 +31,7 @@ public class Objetivos : MonoBehaviour
 {  
 	
 	public static Objetivos instance;
-	public Dictionary<string, objtv> badguys = new Dictionary<string, objtv>();
+	public Dictionary<string, Objetivo> objetivos = new Dictionary<string, Objetivo>();
 	public List<string> ativos = new List<string>();
 	public List<string> objet = new List<string>();
 
@@ -41,7 +41,7 @@ public class Objetivos : MonoBehaviour
 	{
 		ativos = new List<string>();
 		objet = new List<string>();
-		badguys = new Dictionary<string, objtv>();
+		objetivos = new Dictionary<string, Objetivo>();
 		// Three empty placeholders so ativos[j] can be assigned by index and setNewObjetivo can
 		// compare against all three slots.
 		ativos.Add("");
@@ -50,28 +50,28 @@ public class Objetivos : MonoBehaviour
 
 		instance = this;
 
-		objtv o1 = new objtv();
+		Objetivo o1 = new Objetivo();
 		o1.target = 5;
 		o1.descricao = "Die ";
 		o1.descricao2 = " times";
 		o1.position = 1;
 		o1.premio = 100;
 		o1.id = 1;
-		badguys.Add ("morrer", o1);
+		objetivos.Add ("morrer", o1);
 		objet.Add ("morrer");
 
-		objtv o2 = new objtv();
+		Objetivo o2 = new Objetivo();
 		o2.target = 200;
 		o2.descricao = "Collect ";
 		o2.descricao2 = " coins";
 		o2.position = 2;
 		o2.premio = 150;
 		o2.id = 2;
-		badguys.Add ("moedas", o2);
+		objetivos.Add ("moedas", o2);
 		objet.Add ("moedas");
 
 
-		objtv o3 = new objtv();
+		Objetivo o3 = new Objetivo();
 		o3.target = 3;
 		o3.descricao = "Jump ";
 		o3.descricao2 = " Cannons";
@@ -79,11 +79,11 @@ public class Objetivos : MonoBehaviour
 		o3.premio = 150;
 		o3.comparar = true;
 		o3.id = 3;
-		badguys.Add ("canhao", o3);
+		objetivos.Add ("canhao", o3);
 		objet.Add ("canhao");
 
 
-		objtv o4 = new objtv();
+		Objetivo o4 = new Objetivo();
 		o4.target = 5;
 		o4.descricao = "Start ";
 		o4.descricao2 = " times";
@@ -91,10 +91,10 @@ public class Objetivos : MonoBehaviour
 		o4.premio = 150;
 		o4.salvar = true;
 		o4.id = 4;
-		badguys.Add ("comecar", o4);
+		objetivos.Add ("comecar", o4);
 		objet.Add ("comecar");
 
-		objtv o5 = new objtv();
+		Objetivo o5 = new Objetivo();
 		o5.target = 5;
 		o5.descricao = "Use ";
 		o5.descricao2 = " tokens";
@@ -102,20 +102,20 @@ public class Objetivos : MonoBehaviour
 		o5.premio = 300;
 		o5.salvar = true;
 		o5.id = 5;
-		badguys.Add ("usartoken", o5);
+		objetivos.Add ("usartoken", o5);
 		objet.Add ("usartoken");
 
-		objtv o7 = new objtv();
+		Objetivo o7 = new Objetivo();
 		o7.target = 5;
 		o7.descricao = "Jump ";
 		o7.descricao2 = " cannons before it first rotation.";
 		o7.position = 3;
 		o7.premio = 150;
 		o7.id = 7;
-		badguys.Add ("comboobjetivo", o7);
+		objetivos.Add ("comboobjetivo", o7);
 		objet.Add ("comboobjetivo");
 
-		objtv o8 = new objtv();
+		Objetivo o8 = new Objetivo();
 		o8.target = 2;
 		o8.descricao = "Reach ";
 		o8.descricao2 = " friends";
@@ -123,21 +123,21 @@ public class Objetivos : MonoBehaviour
 		o8.salvar = true;
 		o8.premio = 300;
 		o8.id = 8;
-		badguys.Add ("alcancar", o8);
+		objetivos.Add ("alcancar", o8);
 		objet.Add ("alcancar");
 
 		
-		objtv o9 = new objtv();
+		Objetivo o9 = new Objetivo();
 		o9.target = 1;
 		o9.descricao = "Complete the word Galaxy ";
 		o9.position = 3;
 		o9.salvar = true;
 		o9.premio = 500;
 		o9.id = 9;
-		badguys.Add ("galaxy", o9);
+		objetivos.Add ("galaxy", o9);
 		objet.Add ("galaxy");
 		
-		objtv o10 = new objtv();
+		Objetivo o10 = new Objetivo();
 		o10.target = 5;
 		o10.descricao = "jump trought ";
 		o10.descricao2 = " rings of fire";
@@ -145,7 +145,7 @@ public class Objetivos : MonoBehaviour
 		o10.salvar = true;
 		o10.premio = 300;
 		o10.id = 10;
-		badguys.Add ("atravessar", o10);
+		objetivos.Add ("atravessar", o10);
 		objet.Add ("atravessar");
 
 		// Each of the three slots is restored from PlayerPrefs, or filled from a fresh shuffle
@@ -166,20 +166,20 @@ public class Objetivos : MonoBehaviour
 				}
 				PlayerPrefs.SetString ("objetivo" + j, objet[j]);
 				ativos[j] = objet[j];
-				badguys[objet[j]].ativo = true;
+				objetivos[objet[j]].ativo = true;
 				// This immediately replaces the just-picked goal in slot j with a random goal not
 				// already in any slot, resetting the saved progress of the one picked, which stays
 				// active only if another slot holds it.
 				setNewObjetivo(j);
-				badguys[objet[j]].ativo = ativos.Contains(objet[j]);
+				objetivos[objet[j]].ativo = ativos.Contains(objet[j]);
 			}
 			else
 			{
 				ativos[j] = PlayerPrefs.GetString ("objetivo" + j);
-				// A saved name missing from badguys throws KeyNotFoundException here.
-				badguys[ativos[j]].ativo = true;
+				// A saved name missing from objetivos throws KeyNotFoundException here.
+				objetivos[ativos[j]].ativo = true;
 				// Saved goals resume from their stored running total.
-				if (badguys[ativos[j]].salvar) badguys[ativos[j]].atual = PlayerPrefs.GetInt(ativos[j]);
+				if (objetivos[ativos[j]].salvar) objetivos[ativos[j]].atual = PlayerPrefs.GetInt(ativos[j]);
 			}
 		}	
 	}
@@ -227,10 +227,10 @@ public class Objetivos : MonoBehaviour
 	/// </summary>
 	public void Add(string name)
 	{
-		if (badguys[name].ativo && !badguys[name].unlocked)
+		if (objetivos[name].ativo && !objetivos[name].unlocked)
 		{
-			badguys[name].atual ++; 
-			if (badguys[name].atual >= badguys[name].target)
+			objetivos[name].atual ++; 
+			if (objetivos[name].atual >= objetivos[name].target)
 			{
 				
 				// Unlock shows the popup and its glow.
@@ -245,13 +245,13 @@ public class Objetivos : MonoBehaviour
 	
 	public void setObjetivo (string name, int value)
 	{
-		if (!badguys[name].ativo)
+		if (!objetivos[name].ativo)
 			return;
 
 
-		if (badguys[name].comparar) 
+		if (objetivos[name].comparar) 
 		{
-			if (badguys[name].target == value && !badguys[name].unlocked) {
+			if (objetivos[name].target == value && !objetivos[name].unlocked) {
 				Unlock(name);
 			}
 			
@@ -262,22 +262,22 @@ public class Objetivos : MonoBehaviour
 			
 		// Saved goals add value to the stored running total; e.g. stored 3 plus value 2 gives
 		// atual 5, reaching target 5.
-		if (badguys[name].salvar)
+		if (objetivos[name].salvar)
 		{
 			PlayerPrefs.SetInt(name, PlayerPrefs.GetInt(name)+value);
-			badguys[name].atual = PlayerPrefs.GetInt(name);
+			objetivos[name].atual = PlayerPrefs.GetInt(name);
 		}
 		else
 		{
 			// Unsaved goals keep only the best single value reported, e.g. 120 then 80 leaves
 			// atual at 120.
-			if (value>badguys[name].atual)
-			badguys[name].atual =  value;
+			if (value>objetivos[name].atual)
+			objetivos[name].atual =  value;
 		}
 		
-		if (badguys[name].ativo && !badguys[name].unlocked)
+		if (objetivos[name].ativo && !objetivos[name].unlocked)
 		{
-			if (badguys[name].atual >= badguys[name].target)
+			if (objetivos[name].atual >= objetivos[name].target)
 			{
 				Debug.Log ("Desbloqueou : "+name);
 				Unlock(name);
@@ -287,7 +287,7 @@ public class Objetivos : MonoBehaviour
 	
 	public void zerarObjetivo(string name)
 	{
-		if (badguys[name].salvar)
+		if (objetivos[name].salvar)
 		{
 			PlayerPrefs.SetInt(name, 0);
 		}
@@ -316,16 +316,16 @@ public class Objetivos : MonoBehaviour
 		Debug.Log (ativos[0] + " " +ativos[1] + " " +ativos[2]);
 		PlayerPrefs.SetString("objetivo" + i, objet[ind]);
 		ativos[i] = objet[ind];
-		PlayerPrefs.SetInt ("objetivovalue" + i, badguys[objet[ind]].target);
+		PlayerPrefs.SetInt ("objetivovalue" + i, objetivos[objet[ind]].target);
 		
-		badguys[objet[ind]].ativo = true;
+		objetivos[objet[ind]].ativo = true;
 	}
 	
 	void Check ()
 	{
 		for(int i = 0; i < ativos.Count; i ++)
 		{
-			if (!badguys[ativos[i]].unlocked && badguys[ativos[i]].atual >= badguys[ativos[i]].target)
+			if (!objetivos[ativos[i]].unlocked && objetivos[ativos[i]].atual >= objetivos[ativos[i]].target)
 			{
 				Unlock(ativos[i]);
 			}
@@ -335,8 +335,8 @@ public class Objetivos : MonoBehaviour
 	void Unlock (string name)
 	{
 		// Kept so Animate can show the matching objetivos_ sprite.
-		idunlock = badguys[name].id;
-		badguys[name].unlocked = true;
+		idunlock = objetivos[name].id;
+		objetivos[name].unlocked = true;
 		
 		Animate();
 		liberou ();	
@@ -346,12 +346,12 @@ public class Objetivos : MonoBehaviour
 	{
 		int i = 0;
 
-		i = badguys[ativos[index]].target- badguys[ativos[index]].atual;
+		i = objetivos[ativos[index]].target- objetivos[ativos[index]].atual;
 
 		// Clamped so overshoot shows 0, e.g. target 5 and atual 7 shows "Die 0 times".
 		if (i<0) i = 0;
 		
-		string str = badguys[ativos[index]].descricao + i + badguys[ativos[index]].descricao2 ;
+		string str = objetivos[ativos[index]].descricao + i + objetivos[ativos[index]].descricao2 ;
 
 		return str;
 	}

@@ -408,7 +408,7 @@ public class GameTests
 		// With the saved data cleared, the goals are drawn afresh, and only the three shown count.
 		Menu();
 		Run("key R", "wait 0.1", "click loadGame", "wait 0.1");
-		Assert.Equal(Objetivos.instance.ativos.OrderBy(g => g), Objetivos.instance.badguys.Where(g => g.Value.ativo).Select(g => g.Key).OrderBy(g => g));
+		Assert.Equal(Objetivos.instance.ativos.OrderBy(g => g), Objetivos.instance.objetivos.Where(g => g.Value.ativo).Select(g => g.Key).OrderBy(g => g));
 		NoExceptions();
 	}
 }
