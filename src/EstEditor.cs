@@ -84,11 +84,11 @@ public class EstEditor : MonoBehaviour {
   
         
     }
-    void AddToSprites(int nome)
+    void AddToSprites(int indice)
     {
       
             // A missing path yields an empty array and adds nothing.
-            Sprite[] a = Resources.LoadAll<Sprite>(imagesForLoad[nome]);
+            Sprite[] a = Resources.LoadAll<Sprite>(imagesForLoad[indice]);
 
             for (int i = 0; i < a.Length; i++)
             {

@@ -158,10 +158,10 @@ public class Objetivos : MonoBehaviour
 				// swaps with itself or a later one.
 				for (int k = 0; k < objet.Count; k++)
 				{
-					string i = objet[k];
+					string tmp = objet[k];
 					int r = Random.Range(k,objet.Count);
 					objet[k] = objet[r];
-					objet[r] = i;
+					objet[r] = tmp;
 
 				}
 				PlayerPrefs.SetString ("objetivo" + j, objet[j]);

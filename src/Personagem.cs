@@ -203,11 +203,9 @@ public class Personagem : MonoBehaviour {
 		
 				
 			if (candown){
-				Vector2 I = new Vector2();
-        		I.x=rigidbody2D.velocity.x;
-        		I.y=rigidbody2D.velocity.y; 
+				Vector2 velocidade = rigidbody2D.velocity;
 				
-				float AngleRad = Mathf.Atan2(I.y, I.x);				
+				float AngleRad = Mathf.Atan2(velocidade.y, velocidade.x);				
 				// Converte p/ degree
 				float AngleDeg = AngleRad * 57.2957795f;				
 				// Altera o angulo do objeto

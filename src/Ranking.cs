@@ -516,18 +516,18 @@ public class Ranking : MonoBehaviour
 
         // The result also includes the row's own transform. Child parts are matched by name.
         Transform[] childs = GameObject.Find ("aba-amigo" + num).GetComponentsInChildren<Transform> ();
-        foreach (var tranform in childs) {
-            if(tranform.name == "imageProfile")
+        foreach (var filho in childs) {
+            if(filho.name == "imageProfile")
             {
-                    tranform.gameObject.GetComponent<SpriteRenderer> ().sprite = rank.Image;
+                    filho.gameObject.GetComponent<SpriteRenderer> ().sprite = rank.Image;
             }
-            if(tranform.name == "name")
+            if(filho.name == "name")
             {
-                tranform.gameObject.GetComponent<tk2dTextMesh> ().text = rank.name.ToUpper();
+                filho.gameObject.GetComponent<tk2dTextMesh> ().text = rank.name.ToUpper();
             }
-            if(tranform.name == "position")
+            if(filho.name == "position")
             {
-                tranform.gameObject.GetComponent<tk2dTextMesh> ().text = ""+rank.score;
+                filho.gameObject.GetComponent<tk2dTextMesh> ().text = ""+rank.score;
             }
         }
     }

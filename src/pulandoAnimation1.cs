@@ -3,33 +3,33 @@ using UnityEngine;
 public class pulandoAnimation1 : MonoBehaviour {
 
     public GameObject obj;
-	private float teste;
+	private float angulo;
 	public ParticleSystem part1;
 	public ParticleSystem part2;
 	private int direction;
-	private int radianos = 30;
+	private int amplitude = 30;
 	// Use this for initialization
 	void Start () {
-		// Integer Random.Range excludes its max, so radianos is 5 to 19 and direction is 0 or 1.
-		radianos = Random.Range(5,20);
-		teste = Random.Range(0,360);
+		// Integer Random.Range excludes its max, so amplitude is 5 to 19 and direction is 0 or 1.
+		amplitude = Random.Range(5,20);
+		angulo = Random.Range(0,360);
 		direction = Random.Range(0,2);
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		
-		// teste is an angle in degrees, rising 100 per second and wrapping at 360, so one cycle
+		// angulo is in degrees, rising 100 per second and wrapping at 360, so one cycle
 		// takes about 3.6 s.
-		if(teste < 360){
-			teste+=100f*Time.deltaTime;
+		if(angulo < 360){
+			angulo+=100f*Time.deltaTime;
 		}else{
-			teste = 0;
+			angulo = 0;
 		}
 		
 		// During the second half of the cycle, particles emit three times as often at double
 		// speed.
-		if(teste > 180f){
+		if(angulo > 180f){
 			part1.emissionRate = 30;
 			part2.emissionRate = 30;
 			part1.startSpeed = 100;
@@ -44,12 +44,12 @@ public class pulandoAnimation1 : MonoBehaviour {
 		 if (obj == null)
             return;
         Vector2 p = obj.transform.localPosition;
-		// x swings ±5 and y swings ±radianos, with direction choosing the side x starts on.
+		// x swings ±5 and y swings ±amplitude, with direction choosing the side x starts on.
 		if(direction == 0)
-        p.x =  Mathf.Cos((teste) * Mathf.PI / 180) * -5;
+        p.x =  Mathf.Cos((angulo) * Mathf.PI / 180) * -5;
 		else
-			p.x =  Mathf.Cos((teste) * Mathf.PI / 180) * 5;
-        p.y = Mathf.Sin((teste) * Mathf.PI / 180) * radianos;
+			p.x =  Mathf.Cos((angulo) * Mathf.PI / 180) * 5;
+        p.y = Mathf.Sin((angulo) * Mathf.PI / 180) * amplitude;
         obj.transform.localPosition = p;
 	}
 }
