@@ -61,9 +61,8 @@ public class CameraFollow : MonoBehaviour {
         }
 
 
-        float posx = Mathf.Lerp(this.gameObject.transform.position.x, x, smoothL);
         Vector3 pos = transform.position;
-        pos.x = posx;
+        pos.x = Mathf.Lerp(pos.x, x, smoothL);
 
 
         // The camera stops once the player is more than 600 units left of the middle, unless this

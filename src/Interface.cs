@@ -245,16 +245,13 @@ public class Interface : MonoBehaviour {
 
 	void setgameOver1( float f){
 		// ValueTo passes floats, and the cast truncates, so 12.7 shows as 12.
-		int r = (int) f;
-		gameOver_cannon.text = ""+r;
+		gameOver_cannon.text = "" + (int) f;
 	}
 	void setgameOver2( float f){
-		int r = (int) f;
-		gameOver_moedas.text = ""+r;
+		gameOver_moedas.text = "" + (int) f;
 	}
 	void setgameOver3( float f){
-		int r = (int) f;
-		gameOver_moedastotal.text = ""+r;
+		gameOver_moedastotal.text = "" + (int) f;
 	}
 
 	void Update () {

@@ -219,7 +219,7 @@ public class MainMenu : MonoBehaviour
             // the coin amount on BT2.
             if (bonecoAtual >= 0)
             {
-                lojaPersonagens[a].transform.FindChild("nome").GetComponent<tk2dTextMesh>().text = string.Empty + Mananger.personagemNome[bonecoAtual];
+                lojaPersonagens[a].transform.FindChild("nome").GetComponent<tk2dTextMesh>().text = Mananger.personagemNome[bonecoAtual];
                 lojaPersonagens[a].transform.FindChild("BT1").FindChild("price").GetComponent<tk2dTextMesh>().text = string.Empty + Mananger.personagemPrice[bonecoAtual];
             }
             else if (bonecoAtual == -1)
@@ -228,7 +228,7 @@ public class MainMenu : MonoBehaviour
                 PurchaseWithMarket pvg = (PurchaseWithMarket)pvi.PurchaseType;
                 MarketItem a1 = pvg.MarketItem;
 
-                price = a1.MarketPriceAndCurrency.ToString();
+                price = a1.MarketPriceAndCurrency;
                 q = "+5000";
             }
             else if (bonecoAtual == -2)
@@ -236,7 +236,7 @@ public class MainMenu : MonoBehaviour
                 PurchasableVirtualItem pvi = StoreInfo.GetPurchasableItemWithProductId("packhero");
                 PurchaseWithMarket pvg = (PurchaseWithMarket)pvi.PurchaseType;
                 MarketItem a1 = pvg.MarketItem;
-                price = a1.MarketPriceAndCurrency.ToString();
+                price = a1.MarketPriceAndCurrency;
                 q = "+10000";
             }
             else if (bonecoAtual == -3)
@@ -244,11 +244,11 @@ public class MainMenu : MonoBehaviour
                 PurchasableVirtualItem pvi = StoreInfo.GetPurchasableItemWithProductId("packgalaxy");
                 PurchaseWithMarket pvg = (PurchaseWithMarket)pvi.PurchaseType;
                 MarketItem a1 = pvg.MarketItem;
-                price = a1.MarketPriceAndCurrency.ToString();
+                price = a1.MarketPriceAndCurrency;
                 q = "+50000";
             }
-            lojaPersonagens[a].transform.FindChild("BT2").FindChild("quant").GetComponent<tk2dTextMesh>().text = string.Empty + q;
-            lojaPersonagens[a].transform.FindChild("BT2").FindChild("price").GetComponent<tk2dTextMesh>().text = string.Empty + price;
+            lojaPersonagens[a].transform.FindChild("BT2").FindChild("quant").GetComponent<tk2dTextMesh>().text = q;
+            lojaPersonagens[a].transform.FindChild("BT2").FindChild("price").GetComponent<tk2dTextMesh>().text = price;
             // trocar state 2 marks a coin pack. State 3 marks a character already placed in a
             // slot. Otherwise the stored "bonecos_N" value is passed: 0 means not bought and 1
             // means bought.
@@ -486,9 +486,9 @@ public class MainMenu : MonoBehaviour
         string name = string.Empty;
         if (bonecoAtual2 >= 0)
         {
-            name = string.Empty + Mananger.personagemNome[bonecoAtual2];
+            name = Mananger.personagemNome[bonecoAtual2];
             price = string.Empty + Mananger.personagemPrice[bonecoAtual2];
-            obj.transform.FindChild("BT1").FindChild("price").GetComponent<tk2dTextMesh>().text = string.Empty + price;
+            obj.transform.FindChild("BT1").FindChild("price").GetComponent<tk2dTextMesh>().text = price;
         }
         else if (bonecoAtual2 == -1)
         {
@@ -497,7 +497,7 @@ public class MainMenu : MonoBehaviour
             PurchasableVirtualItem pvi = StoreInfo.GetPurchasableItemWithProductId("packcircus");
             PurchaseWithMarket pvg = (PurchaseWithMarket)pvi.PurchaseType;
             MarketItem a = pvg.MarketItem;
-            price = a.MarketPriceAndCurrency.ToString();
+            price = a.MarketPriceAndCurrency;
         }
         else if (bonecoAtual2 == -2)
         {
@@ -506,7 +506,7 @@ public class MainMenu : MonoBehaviour
             PurchasableVirtualItem pvi = StoreInfo.GetPurchasableItemWithProductId("packhero");
             PurchaseWithMarket pvg = (PurchaseWithMarket)pvi.PurchaseType;
             MarketItem a = pvg.MarketItem;
-            price = a.MarketPriceAndCurrency.ToString();
+            price = a.MarketPriceAndCurrency;
         }
         else if (bonecoAtual2 == -3)
         {
@@ -515,12 +515,12 @@ public class MainMenu : MonoBehaviour
             PurchasableVirtualItem pvi = StoreInfo.GetPurchasableItemWithProductId("packgalaxy");
             PurchaseWithMarket pvg = (PurchaseWithMarket)pvi.PurchaseType;
             MarketItem a = pvg.MarketItem;
-            price = a.MarketPriceAndCurrency.ToString();
+            price = a.MarketPriceAndCurrency;
         }
 
-        obj.transform.FindChild("BT2").FindChild("price").GetComponent<tk2dTextMesh>().text = string.Empty + price;
-        obj.transform.FindChild("nome").GetComponent<tk2dTextMesh>().text = string.Empty + name;
-        obj.transform.FindChild("BT2").FindChild("quant").GetComponent<tk2dTextMesh>().text = string.Empty + q;
+        obj.transform.FindChild("BT2").FindChild("price").GetComponent<tk2dTextMesh>().text = price;
+        obj.transform.FindChild("nome").GetComponent<tk2dTextMesh>().text = name;
+        obj.transform.FindChild("BT2").FindChild("quant").GetComponent<tk2dTextMesh>().text = q;
 
         if (bonecoAtual2 < 0)
         {
@@ -989,7 +989,7 @@ public class MainMenu : MonoBehaviour
         color = "boneco-em-uso";
         // tipo must have the form "bonecos_N" with N in 0..49.
         int i = int.Parse(tipo.Split('_')[1]);
-        nome = string.Empty + Mananger.personagemNome[i];
+        nome = Mananger.personagemNome[i];
 
         obj.GetComponent<SpriteRenderer>().sprite = EstEditor.getSprite(color);
         obj.transform.FindChild("txt").GetComponent<tk2dTextMesh>().text = nome;

@@ -344,16 +344,12 @@ public class Objetivos : MonoBehaviour
 
 	public string getDescription (int index)
 	{
-		int i = 0;
-
-		i = objetivos[ativos[index]].target- objetivos[ativos[index]].atual;
+		int i = objetivos[ativos[index]].target- objetivos[ativos[index]].atual;
 
 		// Clamped so overshoot shows 0, e.g. target 5 and atual 7 shows "Die 0 times".
 		if (i<0) i = 0;
 		
-		string str = objetivos[ativos[index]].descricao + i + objetivos[ativos[index]].descricao2 ;
-
-		return str;
+		return objetivos[ativos[index]].descricao + i + objetivos[ativos[index]].descricao2 ;
 	}
 
 	void Update ()

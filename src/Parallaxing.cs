@@ -25,7 +25,7 @@ public class Parallaxing : MonoBehaviour
 		for (int i = 0; i < backgrounds.Length; i++)
 		{
 			// A layer's z is its parallax factor, so deeper layers move more.
-			paralaxScales[i] = backgrounds[i].position.z  *1;
+			paralaxScales[i] = backgrounds[i].position.z;
 		}
 	}
 	
@@ -38,31 +38,25 @@ public class Parallaxing : MonoBehaviour
 			if (Mathf.Abs(plano1[1].transform.localPosition.x - transform.localPosition.x) < 10)
 			{
 				plano1[0].transform.localPosition = new Vector3(plano1[1].transform.localPosition.x + 2319,-149.81f,30);
-				Transform[] temp = new Transform[2];
-				temp[0] = plano1[0];
-				temp[1] = plano1[1];
-				plano1[0] = temp[1];
-				plano1[1] = temp[0];
+				Transform temp = plano1[0];
+				plano1[0] = plano1[1];
+				plano1[1] = temp;
 			}	
 		
 			if (Mathf.Abs(plano2[1].transform.localPosition.x - transform.localPosition.x) < 10)
 			{
 				plano2[0].transform.localPosition = new Vector3(plano2[1].transform.localPosition.x + 2330,-283.9f,13.052f);	
-				Transform[] temp = new Transform[2];
-				temp[0] = plano2[0];
-				temp[1] = plano2[1];
-				plano2[0] = temp[1];
-				plano2[1] = temp[0];
+				Transform temp = plano2[0];
+				plano2[0] = plano2[1];
+				plano2[1] = temp;
 			}
 
 			if (Mathf.Abs(plano3[1].transform.localPosition.x - transform.localPosition.x) < 10)
 			{
 				plano3[0].transform.localPosition = new Vector3(plano3[1].transform.localPosition.x + 1972,77,55);
-				Transform[] temp = new Transform[2];
-				temp[0] = plano3[0];
-				temp[1] = plano3[1];
-				plano3[0] = temp[1];
-				plano3[1] = temp[0];
+				Transform temp = plano3[0];
+				plano3[0] = plano3[1];
+				plano3[1] = temp;
 			}
 
 			for (int i = 0; i < backgrounds.Length; i++)

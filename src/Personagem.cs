@@ -65,8 +65,6 @@ public class Personagem : MonoBehaviour {
 			// Damps velocity by 8% each physics step, so the pull toward the cannon settles
 			// instead of orbiting.
 			rigidbody2D.velocity*=0.92f;
-			Vector3 pos=followCannonObj.position;
-			pos+=new Vector3(0,40,0);
 			rigidbody2D.AddForce(((followCannonObj.position-transform.position).normalized*40000));
 			
 		}
@@ -270,8 +268,6 @@ public class Personagem : MonoBehaviour {
 			gameObject.GetComponent<SpriteRenderer>().color=Color.black;
 			fogo.SetActive(true);
 			onfire=true;
-			Vector3 pos=transform.position;
-			pos.z-=2;
 			Mananger.instance.createFX("anel",transform.position);
 		}
 		if(itens.gameObject.name=="moeda4(Clone)"){

@@ -153,7 +153,7 @@ public class Ranking : MonoBehaviour
         ProximoAmigo.GetComponentInChildren<tk2dTextMesh> ().text = "Loading...";
         // Facebook_icon may already be deactivated in SetInit, and then Find returns null.
         if(GameObject.Find ("Facebook_icon") != null)
-        ((tk2dButton)GameObject.Find ("Facebook_icon").GetComponent<tk2dButton> ()).enabled = false;
+        GameObject.Find ("Facebook_icon").GetComponent<tk2dButton> ().enabled = false;
     }
 
     private void QueryScores()
@@ -341,7 +341,7 @@ public class Ranking : MonoBehaviour
         if (FB.IsLoggedIn)
         {       
             var score = new Dictionary<string, string>();
-            score["score"] = "" + i.ToString();
+            score["score"] = i.ToString();
             Debug.Log(""+i);
             FB.API("me/scores", Facebook.HttpMethod.POST,
             r =>
@@ -463,7 +463,7 @@ public class Ranking : MonoBehaviour
             // upper-cases it.
             string name = ((string)user["name"]).Split(' ')[0];
             string score2 = "" + entry["score"];
-            string userID = ""+(string)user["id"];
+            string userID = (string)user["id"];
 
             Texture texture;
             if (friendImages.TryGetValue((string)user["id"], out texture))

@@ -291,7 +291,7 @@ public class Save : MonoBehaviour {
                         // targetrot is only set when "targrot" is present and not "0".
                         if (tam.ContainsKey("targrot") && tam["targrot"].ToString() != "0")
                         {
-                            childrens[k].GetComponent<Barrel>().targetrot = float.Parse("" + tam["targrot"].ToString());
+                            childrens[k].GetComponent<Barrel>().targetrot = float.Parse(tam["targrot"].ToString());
 
                         }
 

@@ -28,7 +28,7 @@ public class SpriteAnimator : MonoBehaviour
 				imgatu2 += targetfps * Time.deltaTime;
 				imgatu = (int) imgatu2;
 				// Casting truncates, so frame 2.9 shows sprite 2.
-				if (sprites.Length > imgatu)((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = sprites[imgatu];
+				if (sprites.Length > imgatu)GetComponent<SpriteRenderer>().sprite = sprites[imgatu];
 				return;
 			}
 
@@ -49,11 +49,11 @@ public class SpriteAnimator : MonoBehaviour
 		}
 
 		imgatu = (int) imgatu2;
-		if (sprites.Length > imgatu)((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = sprites[imgatu];
+		if (sprites.Length > imgatu)GetComponent<SpriteRenderer>().sprite = sprites[imgatu];
 	}
 
 	public virtual void retun()
 	{
-		((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = sprites[0];
+		GetComponent<SpriteRenderer>().sprite = sprites[0];
 	}
 }

@@ -29,8 +29,7 @@ public class moeda : MonoBehaviour
 
     void addMoedasToken()
     {
-        int m = moedas;
-        Mananger.instance.addMoedasToken(m);
+        Mananger.instance.addMoedasToken(moedas);
         Destroy(this.gameObject);
     }
 
