@@ -157,7 +157,7 @@ public class Barrel : MonoBehaviour {
 			player.gameObject.rigidbody2D.isKinematic = true;
             player.gameObject.transform.parent = this.transform;
             player.gameObject.transform.localPosition = new Vector3(0, 50, 1);
-			player.gameObject.transform.localEulerAngles=new Vector3(0,0,0);
+			player.gameObject.transform.localEulerAngles=Vector3.zero;
 			gameObject.SendMessage("Play", string.Empty);
 
 

@@ -86,7 +86,7 @@ public class BarrelToken : MonoBehaviour {
             player.gameObject.rigidbody2D.isKinematic = true;
             player.gameObject.transform.parent = this.transform;
             player.gameObject.transform.localPosition = new Vector3(0, 50, 1);
-            player.gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
+            player.gameObject.transform.localEulerAngles = Vector3.zero;
         }
     }
 }

@@ -22,7 +22,7 @@ public class BoxJogador : MonoBehaviour {
 			transform.position = new Vector3(boxjogadorDist.position.x,transform.position.y,transform.position.z);
 			transform.localEulerAngles = new Vector3(0,0,300);
 		}else{
-			transform.localEulerAngles = new Vector3(0,0,0);
+			transform.localEulerAngles = Vector3.zero;
 		}
 	}
 }

@@ -26,7 +26,7 @@ public class CameraFollow : MonoBehaviour {
         // Menu scenes without a Player follow cameraTarget instead.
         if (!player) player = cameraTarget;
         thisTransform = transform;
-        offset = new Vector2(0, 0);
+        offset = Vector2.zero;
 
     }
 

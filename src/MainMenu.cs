@@ -829,13 +829,13 @@ public class MainMenu : MonoBehaviour
         }
         else if (tipo == 2)
         {
-            boxMENSAGEM.transform.FindChild("BTN-OK").localScale = new Vector3(1, 1, 1);
+            boxMENSAGEM.transform.FindChild("BTN-OK").localScale = Vector3.one;
             boxMENSAGEM.transform.FindChild("BTN-X").localPosition = new Vector3(-80f, -79f, 0);
             boxMENSAGEM.transform.FindChild("text").GetComponent<tk2dTextMesh>().text = "ARE YOU SURE?";
-            boxMENSAGEM.transform.FindChild("text").localScale = new Vector3(1, 1, 1);
-            boxMENSAGEM.transform.FindChild("text2").localScale = new Vector3(1, 1, 1);
-            boxMENSAGEM.transform.FindChild("price").localScale = new Vector3(1, 1, 1);
-            boxMENSAGEM.transform.FindChild("moedas").localScale = new Vector3(1, 1, 1);
+            boxMENSAGEM.transform.FindChild("text").localScale = Vector3.one;
+            boxMENSAGEM.transform.FindChild("text2").localScale = Vector3.one;
+            boxMENSAGEM.transform.FindChild("price").localScale = Vector3.one;
+            boxMENSAGEM.transform.FindChild("moedas").localScale = Vector3.one;
         }
 
     }

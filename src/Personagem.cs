@@ -205,7 +205,7 @@ public class Personagem : MonoBehaviour {
 				
 				float AngleRad = Mathf.Atan2(velocidade.y, velocidade.x);				
 				// Converte p/ degree
-				float AngleDeg = AngleRad * 57.2957795f;				
+				float AngleDeg = AngleRad * Mathf.Rad2Deg;				
 				// Altera o angulo do objeto
 				transform.eulerAngles = new Vector3(0.0f, 0.0f, AngleDeg-90);
 			}

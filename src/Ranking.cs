@@ -471,7 +471,7 @@ public class Ranking : MonoBehaviour
                 
                 Rect rectTexture = new Rect (0, 0, texture.width, texture.height);
                 // A pivot of (0,0) anchors the sprite at its bottom-left corner.
-                Sprite sprt = Sprite.Create ((Texture2D)texture, rectTexture, new Vector2 (0, 0));
+                Sprite sprt = Sprite.Create ((Texture2D)texture, rectTexture, Vector2.zero);
                 Rank r = new Rank ();
                 r.name = name;
                 r.score = int.Parse (score2);

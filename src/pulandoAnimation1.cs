@@ -46,10 +46,10 @@ public class pulandoAnimation1 : MonoBehaviour {
         Vector2 p = obj.transform.localPosition;
 		// x swings ±5 and y swings ±amplitude, with direction choosing the side x starts on.
 		if(direction == 0)
-        p.x =  Mathf.Cos((angulo) * Mathf.PI / 180) * -5;
+        p.x =  Mathf.Cos(angulo * Mathf.Deg2Rad) * -5;
 		else
-			p.x =  Mathf.Cos((angulo) * Mathf.PI / 180) * 5;
-        p.y = Mathf.Sin((angulo) * Mathf.PI / 180) * amplitude;
+			p.x =  Mathf.Cos(angulo * Mathf.Deg2Rad) * 5;
+        p.y = Mathf.Sin(angulo * Mathf.Deg2Rad) * amplitude;
         obj.transform.localPosition = p;
 	}
 }
