@@ -1,7 +1,5 @@
-using System;
 using UnityEngine;
 
-[Serializable]
 public class SpriteAnimator : MonoBehaviour
 {
 	public Sprite[] sprites;
@@ -11,13 +9,13 @@ public class SpriteAnimator : MonoBehaviour
 	public bool loop;
 	private float imgatu2;
 	public float targetfps = 30f;
-	public virtual void Play()
+	public void Play()
 	{
 		imgatu2 = 0;
 		pode = true;
 	}
 
-	public virtual void Update()
+	public void Update()
 	{
 		if (pode)
 		{
@@ -52,7 +50,7 @@ public class SpriteAnimator : MonoBehaviour
 		if (sprites.Length > imgatu)GetComponent<SpriteRenderer>().sprite = sprites[imgatu];
 	}
 
-	public virtual void retun()
+	public void retun()
 	{
 		GetComponent<SpriteRenderer>().sprite = sprites[0];
 	}
