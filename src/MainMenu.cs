@@ -958,29 +958,14 @@ public class MainMenu : MonoBehaviour
                 Debug.Log("name2 : " + a);
             }
 
-            // Indices 1..slots+1 are the clones and the BuySlot. The template at 0 is kept and
-            // re-added by createSlots.
-            for (int a = 1; a < slots + 2; a++)
-            {
-                // Renamed so that createSlots finds the template, not a clone that is destroyed
-                // at the end of the frame.
-                slotObjs[a].name = string.Empty;
-                Destroy(slotObjs[a]);
-            }
-            slotObjs = new List<GameObject>();
-
+            destruirSlots();
             createSlots();
 
             return;
         }
         else if (tipo == "select-rider")
         {
-            for (int a = 1; a < slots + 2; a++)
-            {
-                slotObjs[a].name = string.Empty;
-                Destroy(slotObjs[a]);
-            }
-            slotObjs = new List<GameObject>();
+            destruirSlots();
             createSlots();
             return;
         }
@@ -1015,15 +1000,26 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void AddSlots()
     {
-        for (int a = 1; a < slots + 2; a++)
-        {
-            slotObjs[a].name = string.Empty;
-            Destroy(slotObjs[a]);
-        }
-        slotObjs = new List<GameObject>();
+        destruirSlots();
 
         slots++;
         PlayerPrefs.SetInt("slotsQuant", slots);
         createSlots();
+    }
+
+    /// <summary>
+    /// Destroys the clones and the BuySlot (indices 1..slots+1) and empties the list; the template at 0
+    /// is kept and re-added by createSlots.
+    /// </summary>
+    void destruirSlots()
+    {
+        for (int a = 1; a < slots + 2; a++)
+        {
+            // Renamed so that createSlots finds the template, not a clone that is destroyed
+            // at the end of the frame.
+            slotObjs[a].name = string.Empty;
+            Destroy(slotObjs[a]);
+        }
+        slotObjs = new List<GameObject>();
     }
 }
