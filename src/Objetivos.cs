@@ -166,7 +166,6 @@ public class Objetivos : MonoBehaviour
 				}
 				PlayerPrefs.SetString ("objetivo" + j, objet[j]);
 				ativos[j] = objet[j];
-				objetivos[objet[j]].ativo = true;
 				// This immediately replaces the just-picked goal in slot j with a random goal not
 				// already in any slot, resetting the saved progress of the one picked, which stays
 				// active only if another slot holds it.
