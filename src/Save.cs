@@ -191,8 +191,9 @@ public class Save : MonoBehaviour {
 
             for (int i = 0; i < Mananger.cannons.Count; i++)
             {
-                if (Mananger.cannons[i].transform.FindChild("suporte1").FindChild("canon0").GetComponent<Barrel>().lastPosition.x > bigX)
-                    bigX = Mananger.cannons[i].transform.FindChild("suporte1").FindChild("canon0").GetComponent<Barrel>().lastPosition.x;
+                float x = Mananger.cannons[i].transform.FindChild("suporte1").FindChild("canon0").GetComponent<Barrel>().lastPosition.x;
+                if (x > bigX)
+                    bigX = x;
             }
 
             // The new level starts 250 units past bigX. For example, bigX 1200 gives 1450, so a
